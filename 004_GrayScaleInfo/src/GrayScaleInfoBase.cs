@@ -1,0 +1,159 @@
+using System;
+using System.Collections.Generic;
+using Nova.LCT.GigabitSystem.Common;
+
+namespace GrayScaleInfo
+{
+    [Serializable]
+    public class GrayScaleInfoBase:GrayBitInfo,ICopy,IComparable<GrayScaleInfoBase>, IEquatable<GrayScaleInfoBase>
+    {
+        /// <summary>
+        /// 配置的芯片类型
+        /// </summary>
+        protected ChipType _configChipType;
+        public ChipType ConfigChipType
+        {
+            get { return _configChipType; }
+            set { _configChipType = value; }
+        }
+
+
+        private int _partNumPerRef = 32;
+
+        /// <summary>
+        /// 每组像素点数
+        /// [8 16 24 32 40 48 56 64]
+        /// </summary>
+        public int PartNumPerRef
+        {
+            get { return _partNumPerRef; }
+            set { _partNumPerRef = value; }
+        }
+
+
+        private List<GrayBitInfo> _grayBitInfoList = new List<GrayBitInfo>();
+
+        /// <summary>
+        /// 点亮时间
+        /// </summary>
+        public List<GrayBitInfo> GrayBitInfoList
+        {
+            get { return _grayBitInfoList; }
+            set { _grayBitInfoList = value; }
+        }
+
+
+        private int _seleteGrayBit = 0;
+
+        public int SeleteGrayBit
+        {
+            get { return _seleteGrayBit; }
+            set { _seleteGrayBit = value; }
+        }       
+
+        public virtual void SetCfgChipType()
+        {
+            
+        }
+         
+
+        #region ICopy 成员
+
+        /// <summary>
+        /// Returns false and changes nothing when the target is null or not a GrayScaleInfoBase.
+        /// </summary>
+        public bool CopyTo(object obj)
+        {
+            if (obj == null)
+            {
+                return false;
+            }
+
+            if (!(obj is GrayScaleInfoBase))
+            {
+                return false;
+            }
+            GrayScaleInfoBase p = (GrayScaleInfoBase)obj;
+
+            p.ConfigChipType = this.ConfigChipType;
+            p.PartNumPerRef = this.PartNumPerRef;
+            p.SeleteGrayBit = this.SeleteGrayBit;
+            // The target gets a new list of cloned entries, so later edits to either object's bit
+            // list do not affect the other.
+            p.GrayBitInfoList = new List<GrayBitInfo>();
+            for (int i = 0; i < this.GrayBitInfoList.Count; i++)
+            {
+                p.GrayBitInfoList.Add((GrayBitInfo)(this.GrayBitInfoList[i].Clone()));
+            }
+
+            return true;
+        }
+
+        #endregion
+
+        #region IEquatable<GrayScaleInfoBase> 成员
+
+        /// <summary>
+        /// Compares only chip type, selected gray bit and pixels per group; the bit list and the
+        /// inherited GrayBit and OeWidthValue are ignored.
+        /// </summary>
+        public bool Equals(GrayScaleInfoBase temp)
+        {
+            if (temp == null)
+            {
+                return false;
+            }
+
+            return (temp.PartNumPerRef == this.PartNumPerRef
+                && temp.SeleteGrayBit == this.SeleteGrayBit
+                && temp.ConfigChipType == this.ConfigChipType);
+        }
+        #endregion
+
+        #region IEquatable<GrayScaleInfoBase> 成员
+
+        public override bool Equals(object obj)
+        {
+            if (obj == null)
+            {
+                return false;
+            }
+            GrayScaleInfoBase objAsPart = obj as GrayScaleInfoBase;
+            if (objAsPart == null)
+                return false;
+            else
+                return Equals(objAsPart);
+        }
+        #endregion
+
+        #region IComparable<GrayScaleInfoBase> 成员
+
+        /// <summary>
+        /// Orders by chip type, then selected gray bit, then pixels per group. A null argument
+        /// throws NullReferenceException.
+        /// </summary>
+        public int CompareTo(GrayScaleInfoBase temp)
+        {
+            // Subtracting the enum values gives the sign of the order, not just -1, 0 or 1.
+            int result = (int)this.ConfigChipType - (int)(temp.ConfigChipType);
+            if (result == 0)
+            {
+                result = this.SeleteGrayBit.CompareTo(temp.SeleteGrayBit);
+                if (result == 0)
+                {
+                    result = this.PartNumPerRef.CompareTo(temp.PartNumPerRef);
+                }
+            }
+            return result;
+        }
+
+        #endregion
+
+        public override int GetHashCode()
+        {
+            // Uses the object hash rather than the fields Equals compares, so two equal instances
+            // can hash differently.
+            return base.GetHashCode();
+        }
+    }
+}
