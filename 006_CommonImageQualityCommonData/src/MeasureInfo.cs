@@ -1,8 +1,6 @@
-using Common.Public.Annotations;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Nova.DMLayer.Common;
-using Nova.SampleFrameWork.Common;
 using System;
 using System.Collections.Generic;
 

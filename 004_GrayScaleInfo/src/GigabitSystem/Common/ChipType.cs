@@ -1,0 +1,14 @@
+namespace Nova.LCT.GigabitSystem.Common
+{
+    /// <summary>
+    /// Driver chips of the LED modules. Orders of gray-scale settings follow these values, so
+    /// they must stay stable.
+    /// </summary>
+    public enum ChipType
+    {
+        MBI5036,
+        MBI5124A,
+        MBI5166,
+        MY9868,
+    }
+}
