@@ -770,7 +770,7 @@ namespace AutoUpgrade.ViewModel
                         }
                         catch (Exception)
                         {
-                            File.Copy(dfile, target + ".rep", true);
+                            File.Copy(dfile, target + ".utmp", true);
                         }
                         ProcessValue = ++fileIndex * 100.00 / maxCount;
                         ProcessValueText = ProcessValue > 100 ? "100" : ProcessValue.ToString("F2");

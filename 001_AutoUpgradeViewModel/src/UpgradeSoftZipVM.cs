@@ -335,9 +335,9 @@ namespace AutoUpgrade.ViewModel
                             catch (Exception)
                             {
                                 // A locked or in-use target still receives the new content beside
-                                // it as "<name>.rep", so the upgrade continues instead of failing
-                                // on that file.
-                                File.WriteAllBytes(localPath + ".rep", content);
+                                // it as "<name>.utmp", which the main program applies at its next
+                                // start, so the upgrade continues instead of failing on that file.
+                                File.WriteAllBytes(localPath + ".utmp", content);
                             }
                         }
 
