@@ -8,8 +8,8 @@ namespace CloudBuryPointManager.Helper
     public static class ShenceDataHelper
     {
         /// <summary>
-        /// Sets (or adds) an appSettings value of the main exe's .config and reloads the section,
-        /// so ConfigurationManager.AppSettings reads the new value at once.
+        /// Sets (or adds) an appSettings value of the main exe's .config and reloads the section
+        /// (Mono's ConfigurationManager.AppSettings still shows the old value until a restart).
         /// </summary>
         public static void SetConfigValue(string key, string value)
         {
