@@ -549,7 +549,7 @@ namespace Nova.Lct.DataManager
             }
 
             #endregion
-            return CabinetDBOperateResType.CABINET_SUCCESS;
+            return cabinetDBOperateResType;
         }
         #endregion
         public static DBOperationType LoadDatabase(DbType dbType, string DatabasePath, string Password,
