@@ -19,7 +19,7 @@ namespace Nova.LCT.Message.Client
         public static bool IsXml( string buffer)
         {
             if (string.IsNullOrWhiteSpace(buffer)
-                || !buffer.StartsWith("<?xml"))
+                || !buffer.StartsWith("<?xml", StringComparison.Ordinal))
             {
                 return false;
             }
@@ -27,7 +27,7 @@ namespace Nova.LCT.Message.Client
         }
 
         //反序列化
-        public static bool DesrializeBinary<T> (T obj, string str)
+        public static bool DesrializeBinary<T> (ref T obj, string str)
         {
             // Any failure, such as bad Base64, a blocked type or a cast mismatch, is caught and
             // reported only as false.

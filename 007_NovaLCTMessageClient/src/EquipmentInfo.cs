@@ -3,6 +3,7 @@ using System.Collections.Generic;
 namespace Nova.LCT.Message.Client
 {
     //主控信息
+    [System.Serializable]
     public class EquipmentInfo
     {
         /// <summary>

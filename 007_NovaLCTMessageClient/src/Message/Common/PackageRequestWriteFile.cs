@@ -1,0 +1,9 @@
+namespace Nova.Message.Common
+{
+    /// <summary>
+    /// Request for a file write; the files use it only as a parameter type.
+    /// </summary>
+    public class PackageRequestWriteFile
+    {
+    }
+}
