@@ -7,7 +7,6 @@ using Common.Log;
 using Singleton;
 using SI.ControllerMode;
 using SI.ControllerMode.Event;
-using SI.ControllerMode.ExportParams;
 using SI.ControllerMode.NetWork;
 using SI.ControllerMode.XxController;
 using SI.ControllerMode._5G;

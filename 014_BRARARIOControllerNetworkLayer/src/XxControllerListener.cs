@@ -13,7 +13,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SI.ControllerMode;
 using SI.ControllerMode.Equipment;
-using SI.ControllerMode.Streaming.ResInfo;
+using Singleton;
 using Common.Params;
 using Common.Public.Enums;
 using Frame.Utilities.Helper;
