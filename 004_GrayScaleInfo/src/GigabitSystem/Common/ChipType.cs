@@ -10,5 +10,9 @@ namespace Nova.LCT.GigabitSystem.Common
         MBI5124A,
         MBI5166,
         MY9868,
+        Chip_LS9929,
+        Chip_LS9935,
+        Chip_LS9926,
+        Chip_LS9930,
     }
 }
