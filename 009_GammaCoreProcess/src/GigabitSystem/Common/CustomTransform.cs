@@ -1,3 +1,7 @@
+using System;
+using System.Collections;
+using BRARARIO.MarsProxy.Mode;
+
 namespace Nova.LCT.GigabitSystem.Common
 {
     /// <summary>
@@ -12,6 +16,31 @@ namespace Nova.LCT.GigabitSystem.Common
         public static ChipEffectiveType GetChipEffectiveType(ChipType chipType)
         {
             return ChipEffectiveType.high;
+        }
+
+        /// <summary>
+        /// The language table's text for the key; false when the table or the key is missing.
+        /// </summary>
+        public static bool GetLanguageString(string key, Hashtable table, out string text)
+        {
+            text = table == null ? null : table[key] as string;
+            return text != null;
+        }
+
+        /// <summary>
+        /// The display name of a card type.
+        /// </summary>
+        public static string GetDeviceTypeLanguage(NSCardType type)
+        {
+            return type.ToString();
+        }
+
+        /// <summary>
+        /// The card type of a model ID; Unknown for an ID no card type has.
+        /// </summary>
+        public static NSCardType ModelIdToNSCarType(int moduleId)
+        {
+            return moduleId >= 0 && moduleId <= 0xFFFF && Enum.IsDefined(typeof(NSCardType), (ushort)moduleId) ? (NSCardType)moduleId : NSCardType.Unknown;
         }
     }
 }
