@@ -1,22 +1,12 @@
 using CloudBuryPointManager;
 using CloudBuryPointManager.Mode;
-using SyveTra.GigabitSystem;
-using SyveTra.GigabitSystem.Common;
-using SyveTra.GigabitSystem.CommonBusinessController;
-using SyveTra.GigabitSystem.CorrectionConfigControl;
-using SyveTra.GigabitSystem.CorrectionConfigControl.GammaCorrect;
-using SyveTra.GigabitSystem.CorrectionConfigControl.TemperatureCorrect;
-using SyveTra.GigabitSystem.CorrectionConfigControl.Types;
-using SyveTra.GigabitSystem.Files;
-using SyveTra.GigabitSystem.Log;
-using SyveTra.GigabitSystem.Properties;
-using SyveTra.GigabitSystem.UI;
-using SyveTra.GigabitSystem.UpdateProgram.Metro;
-using SyveTra.GigabitSystem.Utilities;
-using SyveTra.Message.Client;
-using SyveTra.Message.UI.Client;
+using BRARARIO.MarsProxy.Mode;
+using Nova.LCT.GigabitSystem.Common;
+using Nova.LCT.GigabitSystem.Files;
+using Nova.LCT.GigabitSystem.Log;
+using Nova.LCT.Message.Client;
+using Nova.LCT.Message.UI.Client;
 using Nova.Windows.Forms;
-using Nova.Xml;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -39,7 +29,7 @@ namespace Nova.GigabitController
         public void HandleShenceData(string key, Hashtable tableData)
         {
             //隐私开关，为true时关闭运营数据打点
-            if (SyveTra.GigabitSystem.SystemConfig.SystemConfigHelper.PingBossPrivatizationSwitch)
+            if (Nova.LCT.GigabitSystem.SystemConfig.SystemConfigHelper.PingBossPrivatizationSwitch)
             {
                 return;
             }

@@ -5,25 +5,12 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Threading.Tasks;
 using System.Reflection;
+using BRARARIO.MarsProxy.Mode;
 
-using Nova.Control.ModuleCabinetControl;
-using SyveTra.Log;
-using SyveTra.Message;
-using SyveTra.Message.Client;
-using SyveTra.GigabitSystem.Common;
-using SyveTra.GigabitSystem.Configuration;
-using SyveTra.GigabitSystem.DataBase;
-using SyveTra.GigabitSystem.Login;
-using SyveTra.GigabitSystem.Log;
-using SyveTra.GigabitSystem.MsgCenter;
-using SyveTra.GigabitSystem.Share;
-using SyveTra.GigabitSystem.Share.IF;
-using SyveTra.GigabitSystem.UI;
-using SyveTra.GigabitSystem.Authority;
-using SyveTra.GigabitSystem.DBAccessor;
-using SyveTra.GigabitSystem.BoxOperation;
-using SyveTra.GigabitSystem.CabinetDbOperation;
-using SyveTra.GigabitSystem.Control.SingleFamCardCfg;
+using Nova.LCT.Message.Client;
+using Nova.LCT.GigabitSystem.Common;
+using Nova.LCT.GigabitSystem.Log;
+using Nova.LCT.GigabitSystem.UI;
 
 namespace Nova.GigabitController
 {
@@ -118,7 +105,7 @@ namespace Nova.GigabitController
             _selectedPortName = frmConfig.SelectedPortName;
             _senderReduInfoList = frmConfig.SenderReduInfoList;
             _senderProp = frmConfig.SenderProp;
-            _readFromScannerForNcp = new SyveTra.Ncp.Manager.DataFromScannerForNcp(_proxy, _selectedPortName);
+            _readFromScannerForNcp = new Nova.LCT.Ncp.Manager.DataFromScannerForNcp(_proxy, _selectedPortName);
             #region 屏线状态
             // The stopwatch is started without a reset, so the logged milliseconds add up across
             // calls and across the later CreateScreenConfigDialog timing.
@@ -131,7 +118,7 @@ namespace Nova.GigabitController
             // hardware reported.
             if (_curSystemType == Nova.Lct.Framework.Common.SystemType.OTS)
             {
-                _curScanBdState = SyveTra.Ncp.Manager.NcpFileModel.ScanBdShowType.Done;
+                _curScanBdState = Nova.LCT.Ncp.Manager.NcpFileModel.ScanBdShowType.Done;
             }
             SystemLogCtrl.Info("接收卡页签状态" + _curScanBdState.ToString());
             #endregion
@@ -232,7 +219,7 @@ namespace Nova.GigabitController
                 if (!string.IsNullOrEmpty(frmConfig.SelectedPortName)
                     && frmConfig.ServerProxy.EquipmentTable != null
                     && frmConfig.ServerProxy.EquipmentTable.ContainsKey(frmConfig.SelectedPortName)
-                    && SyveTra.GigabitSystem.Common.HardwareInfo.HardwareInfoList.IsAsynchronous((int)frmConfig.ServerProxy.EquipmentTable[frmConfig.SelectedPortName].ModuleID))
+                    && Nova.LCT.GigabitSystem.Common.HardwareInfo.HardwareInfoList.IsAsynchronous((int)frmConfig.ServerProxy.EquipmentTable[frmConfig.SelectedPortName].ModuleID))
                 {
                     _ledScreenConfig.isTheAsynchronous = true;/*判断是否是异步控制卡*/
                 }

@@ -5,10 +5,8 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Nova.Diagnostics.ExceptionHandle;
-using SyveTra.GigabitSystem.Common;
-using SyveTra.GigabitSystem.ControllerHardwareInfo;
-using SyveTra.GigabitSystem.Log;
-using SyveTra.GigabitSystem.PicturePrestore;
+using Nova.LCT.GigabitSystem.Common;
+using Nova.LCT.GigabitSystem.Log;
 using Nova.Resource.Language;
 using Nova.Windows.Forms;
 using System.Security.Principal;
@@ -253,11 +251,11 @@ namespace Nova.GigabitController
             // Create a new authorized application.
 
             // First create the Type with the Program ID
-            Type tNetFwMgr = Type.GetTypeFromProgID("HNetCfg.FwMgr");
+            Type tNetFwMgr = NetFwTypeLib.ProgIdTypes.GetTypeFromProgID("HNetCfg.FwMgr");
             NetFwTypeLib.INetFwMgr netFwMgr = (NetFwTypeLib.INetFwMgr)Activator.CreateInstance(tNetFwMgr);
 
             // Add Application to the authorized application collection
-            Type tNetFwAuthApp = Type.GetTypeFromProgID("HNetCfg.FwAuthorizedApplication");
+            Type tNetFwAuthApp = NetFwTypeLib.ProgIdTypes.GetTypeFromProgID("HNetCfg.FwAuthorizedApplication");
             NetFwTypeLib.INetFwAuthorizedApplication netFwAuthApp = (NetFwTypeLib.INetFwAuthorizedApplication)Activator.CreateInstance(tNetFwAuthApp);
 
             netFwAuthApp.Name = name;

@@ -29,6 +29,10 @@ namespace BRARARIO.MarsProxy.Mode
         TVCard = 0x2101,
         FunctionCard = 0x8101,
         VirtualSender = 0x3101,
+        /// <summary>
+        /// MCTRL660-8 (model ID 0x3101)
+        /// </summary>
+        MCTRL_660_8 = 0x3101,
 
         /// <summary>
         /// NovaPro

@@ -1,0 +1,9 @@
+namespace Nova.LCT.GigabitSystem.Common
+{
+    /// <summary>
+    /// 发送卡调制信息
+    /// </summary>
+    public class SenderModulationInfo
+    {
+    }
+}

@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using BRARARIO.MarsProxy.Mode;
+using Nova.LCT.GigabitSystem.Common;
+using Nova.LCT.Message.Client;
+using Nova.Message.Common;
+
+namespace Nova.LCT.GigabitSystem.UI
+{
+    /// <summary>
+    /// 系统配置: picks a port, reads its sender and screen configuration from the hardware and
+    /// calls the main window back with the result it was closed with (OK: apply to all ports,
+    /// Retry: open the screen configuration, Cancel).
+    /// </summary>
+    public class FrmSysConfigMode : Form
+    {
+        /// <summary>
+        /// Where a sender keeps its screen configuration: a 4-byte little-endian length, then the
+        /// XML of the port's List&lt;LEDDisplayInfo&gt;.
+        /// </summary>
+        public const uint SCREEN_CONFIG_ADDRESS = 0x03000000;
+
+        private const int READ_TIMEOUT = 3000;
+
+        private readonly ILCTFunctionForm _owner;
+        private readonly ComboBox _portBox = new ComboBox();
+
+        public FrmSysConfigMode(ILCTServerBaseProxy proxy, ILCTFunctionForm owner)
+        {
+            ServerProxy = proxy;
+            _owner = owner;
+            this.Text = "系统配置";
+            this.Size = new System.Drawing.Size(360, 140);
+            this.StartPosition = FormStartPosition.CenterParent;
+            _portBox.DropDownStyle = ComboBoxStyle.DropDownList;
+            _portBox.SetBounds(10, 10, 320, 24);
+            _portBox.Items.AddRange(new List<string>(proxy.EquipmentTable.Keys).ToArray());
+            if (_portBox.Items.Count > 0)
+            {
+                _portBox.SelectedIndex = 0;
+            }
+            Button screenButton = new Button { Name = "button_ScreenConfig", Text = "显示屏配置", DialogResult = DialogResult.Retry };
+            Button allButton = new Button { Name = "button_All", Text = "应用到全部", DialogResult = DialogResult.OK };
+            Button cancelButton = new Button { Name = "button_Cancel", Text = "取消", DialogResult = DialogResult.Cancel };
+            screenButton.SetBounds(10, 50, 100, 28);
+            allButton.SetBounds(120, 50, 100, 28);
+            cancelButton.SetBounds(230, 50, 100, 28);
+            this.Controls.AddRange(new Control[] { _portBox, screenButton, allButton, cancelButton });
+            this.CancelButton = cancelButton;
+            this.FormClosing += FrmSysConfigMode_FormClosing;
+        }
+
+        #region 读取结果
+        public ILCTServerBaseProxy ServerProxy { get; private set; }
+        public string SelectedPortName { get; private set; }
+        public ProcessState SendSysCfgRes { get; private set; }
+        public NSCardType HWCardType { get; private set; }
+        public SenderProperty SenderProp { get; private set; }
+        public ScanBoardProperty ScanBoardProp { get; private set; }
+        public List<ScanBoardPosition> ScanBoardInfo { get; private set; }
+        public List<LEDDisplayInfo> LEDDisplayInfo { get; private set; }
+        public List<SenderRedundancyInfo> SenderReduInfoList { get; private set; }
+        public List<SenderModulationInfo> SenderModulationInfoList { get; private set; }
+        public bool IsAllCommInfoChanged { get; private set; }
+        public Dictionary<string, List<LEDDisplayInfo>> AllCommPortLedDisplayDic { get; private set; }
+        public Dictionary<string, Dictionary<string, SenderRedundancyInfo>> SenderReduInfoDic { get; private set; }
+        #endregion
+
+        /// <summary>
+        /// Reads the chosen port's configuration, then hands the result to the main window.
+        /// </summary>
+        private void FrmSysConfigMode_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (this.DialogResult != DialogResult.Cancel)
+            {
+                SendSysCfgRes = ReadPortConfig(_portBox.SelectedItem as string) ? ProcessState.OK : ProcessState.Failed;
+            }
+            _owner.ReadRxCfgxAndInitFrm(this, this.DialogResult);
+        }
+
+        /// <summary>
+        /// Reads the port's sender type and its screens from the hardware; false when the port does not answer.
+        /// </summary>
+        private bool ReadPortConfig(string portName)
+        {
+            if (string.IsNullOrEmpty(portName) || !ServerProxy.EquipmentTable.ContainsKey(portName))
+            {
+                return false;
+            }
+            EquipmentInfo equipment = ServerProxy.EquipmentTable[portName];
+            SelectedPortName = portName;
+            HWCardType = CustomTransform.ModelIdToNSCarType(equipment.ModuleID);
+            SenderProp = new SenderProperty { ModalID = equipment.ModuleID };
+            SenderReduInfoList = new List<SenderRedundancyInfo>();
+            SenderModulationInfoList = new List<SenderModulationInfo>();
+            SenderReduInfoDic = new Dictionary<string, Dictionary<string, SenderRedundancyInfo>>();
+            ScanBoardInfo = new List<ScanBoardPosition>();
+
+            byte[] head = Read(portName, SCREEN_CONFIG_ADDRESS, 4);
+            if (head == null)
+            {
+                return false;
+            }
+            int length = BitConverter.ToInt32(head, 0);
+            byte[] xml = length > 0 ? Read(portName, SCREEN_CONFIG_ADDRESS + 4, length) : null;
+            LEDDisplayInfo = (xml == null ? null : CommonMethed.DeserializeXml<List<LEDDisplayInfo>>(Encoding.UTF8.GetString(xml))) ?? new List<LEDDisplayInfo>();
+            AllCommPortLedDisplayDic = new Dictionary<string, List<LEDDisplayInfo>> { { portName, LEDDisplayInfo } };
+            IsAllCommInfoChanged = true;
+            return true;
+        }
+
+        private byte[] Read(string portName, uint address, int length)
+        {
+            byte[] reply = null;
+            using (ManualResetEvent done = new ManualResetEvent(false))
+            {
+                PackageRequestReadData request = new PackageRequestReadData(portName, 0, 0, 0, (ushort)(address >> 16), (ushort)(address & 0xFFFF), length, null,
+                    (s, e) =>
+                    {
+                        if (e.Request.CommResult == Nova.IO.Port.CommResults.Ok && e.Request.AckCode == 0)
+                        {
+                            reply = ((PackageRequestReadData)e.Request).ReplyData;
+                        }
+                        done.Set();
+                    });
+                if (!ServerProxy.SendRequestReadData(request) || !done.WaitOne(READ_TIMEOUT))
+                {
+                    return null;
+                }
+            }
+            return reply;
+        }
+    }
+}
