@@ -7,11 +7,9 @@ using System.IO;
 using Nova.Lct.Framework.Common.Config;
 using Nova.Lct.Framework.Common.Other;
 using Nova.Equipment.Protocol;
-using Nova.Equipment.Protocol.TGProtocol;
 using Nova.LCT.Message.Client;
 using Nova.Message.Common;
 using Nova.IO.Port;
-using Nova.LCT.GigabitSystem.HWConfigAccessor;
 using Gamma;
 using Nova.Lct.Framework.Common.Log;
 
@@ -672,10 +670,9 @@ namespace PelriVia
                     data = GetSannerData(1, (int)AddressMapping.ScannerVideoSourceFormatAddr, portName, _curAllScreenPortAddrDic[portName][index].SenderIndex, _curAllScreenPortAddrDic[portName][index].PortIndex, 0);
                     if (data != null && data.Length != 0)
                     {
-                        // The low nibble selects the source type. Shifting left by 4 moves bit 0
-                        // to bit 4, so the 0x10 test reads bit 0 as the HDR flag.
+                        // The low nibble selects the source type; bit 4 is the HDR flag.
                         byte bigType = (byte)(data[0] & 0x0F);
-                        byte hdrType = (byte)(data[0] << 4);
+                        byte hdrType = (byte)(data[0] & 0xF0);
                         this.gammaType = bigType == (byte)GammaSource.Type8Bit ? GammaSource.Type8Bit : bigType == (byte)GammaSource.Type10Bit  ? ((hdrType & 0x10) == 0 ? GammaSource.Type10Bit : GammaSource.HDR10Bit) : GammaSource.Type12Bit;
                         // The first card that answers decides; an unknown type and no answer at
                         // all both return false.
@@ -703,7 +700,7 @@ namespace PelriVia
             TimeSpan timeOut = CommandTimeOut.SENDER_SIMPLYCOMMAND_TIMEOUT;
             PackageRequestWriteData request = new PackageRequestWriteData(_portName, 0xFE, senderAddr, 1, portAddr, scanBoardAddr, DestAddrHigh, DestAddrLow, 0, timeOut, strTag, false, data, data.Length, null, delegate (object sender, CompletePackageRequestEventArgs readResult)
             {
-                PackageRequestWriteData result = readResult.Request;
+                PackageRequestWriteData result = (PackageRequestWriteData)readResult.Request;
                 bRes = readResult.Request.PackResult == PackageResults.Success && readResult.Request.CommResult == CommResults.Success && readResult.Request.AckCode == 0;
                 locker.Set();
             });

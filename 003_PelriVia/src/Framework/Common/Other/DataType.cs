@@ -1,0 +1,10 @@
+namespace Nova.Lct.Framework.Common.Other
+{
+    /// <summary>
+    /// How the data of a device request is read.
+    /// </summary>
+    public enum DataType
+    {
+        Integer,
+    }
+}
