@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using Nova.IO.Port;
+using Nova.LCT.GigabitSystem.Common;
 using Nova.LCT.Message.Client;
 using Nova.Message.Common;
 
@@ -25,7 +26,7 @@ namespace Nova.LCT.Message.UI.Client
         /// <summary>
         /// A write to this scan board reaches every board on the output port.
         /// </summary>
-        private const ushort BroadcastScanBoard = 0xFFFF;
+        private const ushort BroadcastScanBoard = SystemAddress.SCANBOARD_BROADCAST_ADDRESS;
 
         private List<EquipmentInfoMsg> _devices;
         private readonly Dictionary<(string, byte, byte, ushort, uint), (byte Value, long Order)> _memory =
