@@ -5,6 +5,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
+using System.Xml.Linq;
 using System.Threading;
 using Nova.IO.Port;
 using Nova.LCT.GigabitSystem.Common;
@@ -22,6 +24,11 @@ namespace Nova.LCT.Message.UI.Client
         /// The settings file naming the devices, one EquipmentInfoMsg per port.
         /// </summary>
         public const string DeviceFileName = "ControllerDevices.xml";
+
+        /// <summary>
+        /// The settings file with what the devices' memory holds at start.
+        /// </summary>
+        public const string MemoryFileName = "ControllerMemory.xml";
 
         /// <summary>
         /// A write to this scan board reaches every board on the output port.
@@ -64,9 +71,31 @@ namespace Nova.LCT.Message.UI.Client
             string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, DeviceFileName);
             _devices = File.Exists(path) ? CommonMethed.DeserializeXml<List<EquipmentInfoMsg>>(File.ReadAllText(path)) : null;
             IsRegisted = _devices != null;
+            LoadMemory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, MemoryFileName));
             if (!IsRegisted)
             {
                 NotifyRegisterErrEvent?.Invoke(this, new NotifyRegisterErrorEventArgs("No device list in " + path));
+            }
+        }
+
+        /// <summary>
+        /// Fills memory from the settings file: each Block's text, as UTF-8 bytes, at its address.
+        /// </summary>
+        private void LoadMemory(string path)
+        {
+            if (!File.Exists(path))
+            {
+                return;
+            }
+            foreach (XElement block in XDocument.Load(path).Root.Elements("Block"))
+            {
+                byte[] data = Encoding.UTF8.GetBytes(block.Value.Trim());
+                uint address = Convert.ToUInt32((string)block.Attribute("Address"), 16);
+                for (int i = 0; i < data.Length; i++)
+                {
+                    _memory[((string)block.Attribute("Port"), (byte)(int)block.Attribute("Sender"), (byte)(int)block.Attribute("OutputPort"),
+                        (ushort)(int)block.Attribute("ScanBoard"), address + (uint)i)] = (data[i], 0);
+                }
             }
         }
 

@@ -121,6 +121,7 @@ namespace Nova.GigabitController
             LCTServerMessageProxyAsyncDevice proxy = new LCTServerMessageProxyAsyncDevice();
             proxy.CompleteConnectAllController += Proxy_CompleteConnectAllController;
             _proxy = proxy;
+            PD.ApplicationService.Instance().ServerProxy = _proxy;
             _proxy.Initalize();
             _proxy.ConnectController();
             UserDefinedInit();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using BRARARIO.MarsProxy.Mode;
 using Nova.LCT.GigabitSystem.Common;
 using Nova.LCT.Message.Client;
@@ -18,10 +19,11 @@ namespace Nova.LCT.GigabitSystem.UI
     public class FrmSysConfigMode : Form
     {
         /// <summary>
-        /// Where a sender keeps its screen configuration: a 4-byte little-endian length, then the
-        /// XML of the port's List&lt;LEDDisplayInfo&gt;.
+        /// Where a sender keeps its screen configuration: up to SCREEN_CONFIG_LENGTH bytes of UTF-8
+        /// XML, ended by a zero byte: &lt;Screens&gt;&lt;Screen Type Width Height&gt;&lt;Port Sender Port/&gt;...
         /// </summary>
         public const uint SCREEN_CONFIG_ADDRESS = 0x03000000;
+        public const int SCREEN_CONFIG_LENGTH = 4096;
 
         private const int READ_TIMEOUT = 3000;
 
@@ -99,17 +101,46 @@ namespace Nova.LCT.GigabitSystem.UI
             SenderReduInfoDic = new Dictionary<string, Dictionary<string, SenderRedundancyInfo>>();
             ScanBoardInfo = new List<ScanBoardPosition>();
 
-            byte[] head = Read(portName, SCREEN_CONFIG_ADDRESS, 4);
-            if (head == null)
+            byte[] data = Read(portName, SCREEN_CONFIG_ADDRESS, SCREEN_CONFIG_LENGTH);
+            if (data == null)
             {
                 return false;
             }
-            int length = BitConverter.ToInt32(head, 0);
-            byte[] xml = length > 0 ? Read(portName, SCREEN_CONFIG_ADDRESS + 4, length) : null;
-            LEDDisplayInfo = (xml == null ? null : CommonMethed.DeserializeXml<List<LEDDisplayInfo>>(Encoding.UTF8.GetString(xml))) ?? new List<LEDDisplayInfo>();
+            LEDDisplayInfo = ParseScreens(Encoding.UTF8.GetString(data).Split('\0')[0]);
             AllCommPortLedDisplayDic = new Dictionary<string, List<LEDDisplayInfo>> { { portName, LEDDisplayInfo } };
             IsAllCommInfoChanged = true;
             return true;
+        }
+
+        /// <summary>
+        /// The screens of a screen-configuration text; none for an empty or unreadable one.
+        /// </summary>
+        private static List<LEDDisplayInfo> ParseScreens(string xml)
+        {
+            List<LEDDisplayInfo> screens = new List<LEDDisplayInfo>();
+            if (string.IsNullOrWhiteSpace(xml))
+            {
+                return screens;
+            }
+            try
+            {
+                foreach (XElement screen in XDocument.Parse(xml).Root.Elements("Screen"))
+                {
+                    List<ScreenPortAddrInfo> ports = new List<ScreenPortAddrInfo>();
+                    foreach (XElement port in screen.Elements("Port"))
+                    {
+                        ports.Add(new ScreenPortAddrInfo { SenderIndex = (byte)(int)port.Attribute("Sender"), PortIndex = (byte)(int)port.Attribute("Port") });
+                    }
+                    screens.Add(new LEDDisplayInfo((LEDDisplyType)Enum.Parse(typeof(LEDDisplyType), (string)screen.Attribute("Type")),
+                        new System.Drawing.Size((int)screen.Attribute("Width"), (int)screen.Attribute("Height")), ports));
+                }
+            }
+            catch (Exception ex)
+            {
+                Nova.LCT.GigabitSystem.Log.SystemLogCtrl.Error("FrmSysConfigMode>>" + ex.Message);
+                screens.Clear();
+            }
+            return screens;
         }
 
         private byte[] Read(string portName, uint address, int length)
