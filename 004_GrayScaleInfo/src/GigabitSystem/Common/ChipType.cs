@@ -14,5 +14,10 @@ namespace Nova.LCT.GigabitSystem.Common
         Chip_LS9935,
         Chip_LS9926,
         Chip_LS9930,
+        Chip_ICND2055,
+        Chip_ICN2065,
+        Chip_ICND2076,
+        Chip_ICN2053,
+        Chip_ICN2050,
     }
 }

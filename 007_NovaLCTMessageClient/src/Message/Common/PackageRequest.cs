@@ -29,6 +29,10 @@ namespace Nova.Message.Common
         public uint DestAddress { get; }
         public BeginPackageRequestEventHandler BeginCallback { get; }
         public CompletePackageRequestEventHandler CompleteCallback { get; }
+        /// <summary>
+        /// The sender's name for the request, for its completion handler to tell requests apart.
+        /// </summary>
+        public string Tag { get; set; }
 
         public PackageResults PackResult { get; set; }
         public CommResults CommResult { get; set; }

@@ -16,6 +16,26 @@ namespace Nova.LCT.GigabitSystem.Common
         public bool Enable22BitModel { get; set; }
 
         /// <summary>
+        /// The 18-bit gamma data mode of the ICND2055 family.
+        /// </summary>
+        public bool Enable18BitModel { get; set; }
+
+        /// <summary>
+        /// Subfields a PWM chip splits each refresh into.
+        /// </summary>
+        public int SubFields { get; set; }
+
+        /// <summary>
+        /// Divider of the 125 MHz clock giving the gray clock (GCLK).
+        /// </summary>
+        public float GCLKRate { get; set; }
+
+        /// <summary>
+        /// Refreshes per frame (per vertical sync).
+        /// </summary>
+        public int RefNumPerVs { get; set; }
+
+        /// <summary>
         /// Gray depth in bits.
         /// </summary>
         public byte GrayDepth { get; set; }

@@ -1,4 +1,6 @@
 using System.IO;
+using GammaCoreProcess;
+using Nova.LCT.GigabitSystem.Common;
 
 namespace Nova.LCT.GigabitSystem.Files
 {
@@ -18,6 +20,17 @@ namespace Nova.LCT.GigabitSystem.Files
             }
             File.WriteAllBytes(path, gammaTable);
             return true;
+        }
+
+        /// <summary>
+        /// The linear (gamma 1.0) table of an ICND2055-family card, computed by the gamma library
+        /// from the card's gray depth, peak and chip polarity with the 22bit+ switch is22bit; the
+        /// family's only data mode, normal FIFO, changes nothing. False when the library fails.
+        /// </summary>
+        public static bool Generate2055GammaTable(ScanBoardProperty scanBdProp, out int[] gammaTable, bool is22bit, HDEnableMode mode)
+        {
+            return GammaDealCore.GenerateGammaTable(out gammaTable, is22bit, scanBdProp.GrayDepth, scanBdProp.MaxGammaValue, 10, 8,
+                                                    CustomTransform.GetChipEffectiveType(scanBdProp.StandardLedModuleProp.DriverChipType));
         }
     }
 }

@@ -21,6 +21,47 @@ namespace Nova.LCT.GigabitSystem.ChipDataClass.ChipCommonData
         protected abstract void TakeChipData(ScanBoardProperty scanBoardProp);
 
         /// <summary>
+        /// Reads the parameters the table is computed from: with fromDefault the chip's defaults
+        /// replace the card's values, otherwise the card's values stay. The LS99xx data hold no
+        /// setting that depends on the module's decoder, so decodeType changes nothing.
+        /// </summary>
+        public void ReadParamaters(bool fromDefault, DecodeType decodeType)
+        {
+            if (fromDefault)
+            {
+                LSSpecialChipData defaults = (LSSpecialChipData)Activator.CreateInstance(ChipData.GetType());
+                defaults.CopyTo(ChipData);
+            }
+        }
+
+        /// <summary>
+        /// Prepares a computation: the last table is cleared unless keepTable.
+        /// </summary>
+        public void Initailize(bool keepTable)
+        {
+            if (!keepTable)
+            {
+                ChipData.GameTable = new byte[512];
+            }
+        }
+
+        /// <summary>
+        /// Brings the parameters into the chip's range: start at most the peak, peak in 16 bits,
+        /// shift at most 15 and, with limitBrightness, brightness 0 to 100 percent.
+        /// </summary>
+        public void UpdateParamaters(bool limitBrightness)
+        {
+            LSSpecialChipData data = ChipData;
+            data.GammaMaxValue = Math.Max(0, Math.Min(0xFFFF, data.GammaMaxValue));
+            data.GammaStartValue = Math.Max(0, Math.Min(data.GammaMaxValue, data.GammaStartValue));
+            data.GammaShift = Math.Max(0, Math.Min(15, data.GammaShift));
+            if (limitBrightness)
+            {
+                data.MaxBrightness = Math.Max(0, Math.Min(100, data.MaxBrightness));
+            }
+        }
+
+        /// <summary>
         /// Fills GameTable: code 0 gives 0, codes 1 to 255 rise on the gamma curve from
         /// startValue to maxValue, each value shifted right by shift and kept in 16 bits.
         /// </summary>
