@@ -1,3 +1,7 @@
+using System.Diagnostics;
+using System.Threading;
+using System.Windows.Forms;
+
 namespace Nova.LCT.GigabitSystem.Common
 {
     /// <summary>
@@ -12,6 +16,20 @@ namespace Nova.LCT.GigabitSystem.Common
         public static ChipEffectiveType GetChipEffectiveType(ChipType chipType)
         {
             return ChipEffectiveType.high;
+        }
+
+        /// <summary>
+        /// Waits milliseconds, handling the window messages every step milliseconds.
+        /// </summary>
+        public static void Delay(int milliseconds, int step)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            do
+            {
+                Application.DoEvents();
+                Thread.Sleep(step);
+            }
+            while (watch.ElapsedMilliseconds < milliseconds);
         }
     }
 }
