@@ -10,6 +10,7 @@ namespace Embedded.Tests.Parts
     /// 4 and the peak 6656 steps is 26624. The LS99xx chips' default data peak at 65535, so their
     /// linear (gamma 1.0) table gives 257 per code.
     /// </summary>
+    [Collection("TempGammaFile")]
     public class GammaDealCoreTests
     {
         private static ScanBoardProperty Card(ChipType chip)

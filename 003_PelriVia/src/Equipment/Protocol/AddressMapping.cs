@@ -9,6 +9,29 @@ namespace Nova.Equipment.Protocol
     {
         ScannerGammaMaxAddr = 0x01000000,
         ScannerVideoSourceFormatAddr = 0x01000010,
+        ScannerGammaValueAddr = 0x01000020,
+        ScannerGrayCoefficientENAddr = 0x01000021,
+        ScannerSelfTestModeAddr = 0x01000022,
+        /// <summary>
+        /// Red, green and blue bytes.
+        /// </summary>
+        ScannerSelfTestRGBAddr = 0x01000023,
+        ScannerGlobalBrightnessAddr = 0x01000030,
+        ScannerRedBrightnessAddr = 0x01000031,
+        ScannerGreenBrightnessAddr = 0x01000032,
+        ScannerBlueBrightnessAddr = 0x01000033,
+        /// <summary>
+        /// The switch byte, then the chip type.
+        /// </summary>
+        ScannerCorrectionOnAddr = 0x01000040,
+        /// <summary>
+        /// The gray-level test picture: red, green and blue, 16 bits each, low byte first.
+        /// </summary>
+        ScannerTestGrayAddr = 0x01000050,
+        /// <summary>
+        /// Bits 16 to 23 of the test picture's red, green and blue.
+        /// </summary>
+        ScannerTestGray22bitAddr = 0x01000058,
 
         Scanner8BitVideoSource18BitGammaAddr = 0x02000000,
         Scanner8BitVideoSource18BitGammaExpAddr = 0x02010000,
