@@ -1,5 +1,8 @@
 using System;
 using System.Collections;
+using System.Diagnostics;
+using System.Threading;
+using System.Windows.Forms;
 using BRARARIO.MarsProxy.Mode;
 
 namespace Nova.LCT.GigabitSystem.Common
@@ -41,6 +44,20 @@ namespace Nova.LCT.GigabitSystem.Common
         public static NSCardType ModelIdToNSCarType(int moduleId)
         {
             return moduleId >= 0 && moduleId <= 0xFFFF && Enum.IsDefined(typeof(NSCardType), (ushort)moduleId) ? (NSCardType)moduleId : NSCardType.Unknown;
+        }
+
+        /// <summary>
+        /// Waits milliseconds, handling the window messages every step milliseconds.
+        /// </summary>
+        public static void Delay(int milliseconds, int step)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            do
+            {
+                Application.DoEvents();
+                Thread.Sleep(step);
+            }
+            while (watch.ElapsedMilliseconds < milliseconds);
         }
     }
 }
