@@ -1,4 +1,8 @@
+using System.IO;
 using System.Reflection;
+using System.Threading;
+using Nova.LCT.GigabitSystem.Common;
+using Nova.Message.Common;
 using System.Windows.Forms;
 using Nova.GigabitController;
 using Nova.LCT.GigabitSystem.UI;
@@ -22,7 +26,7 @@ namespace Embedded.Tests.Parts
             proxy.Initalize();
             proxy.ConnectController();
             typeof(FormMain).GetField("_proxy", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, proxy);
-            form.CreateControl();
+            System.IntPtr handle = form.Handle;
             return form;
         }
 
@@ -69,6 +73,41 @@ namespace Embedded.Tests.Parts
                 Assert.False(screens.Visible);
                 Assert.True(screens.IsSendScreenInfo);
                 Assert.Equal(2, screens.LEDDisplayInfo.Count);
+            }
+        }
+    
+        [Fact]
+        public void UserDefinedMenuListsAtMostTheMaxCountAndAClickWritesTheFile()
+        {
+            Directory.CreateDirectory(ConstValue.User_Defined);
+            foreach (string file in Directory.GetFiles(ConstValue.User_Defined))
+            {
+                File.Delete(file);
+            }
+            File.WriteAllText(Path.Combine(ConstValue.User_Defined, "a.txt"), "# two bytes\n0 0 0 0x100 0x12 0x34\n");
+            File.WriteAllText(Path.Combine(ConstValue.User_Defined, "b.txt"), "0 0 0 0x200 1\n");
+            File.WriteAllText(Path.Combine(ConstValue.User_Defined, "c.txt"), "0 0 0 0x300 1\n");
+            ILCTServerBaseProxy proxy;
+            using (FormMain form = ConnectedForm(out proxy))
+            {
+                typeof(FormMain).GetMethod("UserDefinedInit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+                ToolStripMenuItem menu = Field<ToolStripMenuItem>(form, "ToolStripMenuItem_Information");
+                Assert.Equal(2, menu.DropDownItems.Count);
+                Assert.Equal("a", menu.DropDownItems[0].Text);
+
+                menu.DropDownItems[0].PerformClick();
+
+                byte[] stored = null;
+                using (ManualResetEvent done = new ManualResetEvent(false))
+                {
+                    proxy.SendRequestReadData(new PackageRequestReadData("COM3", 0, 0, 0, 0, 0x100, 2, null, (s, e) =>
+                    {
+                        stored = ((PackageRequestReadData)e.Request).ReplyData;
+                        done.Set();
+                    }));
+                    Assert.True(done.WaitOne(3000));
+                }
+                Assert.Equal(new byte[] { 0x12, 0x34 }, stored);
             }
         }
     }
