@@ -1,13 +1,18 @@
+using System;
+using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Resources;
 using System.Threading;
-using Nova.LCT.GigabitSystem.Common;
-using Nova.Message.Common;
 using System.Windows.Forms;
 using Nova.GigabitController;
+using Nova.LCT.GigabitSystem.Common;
+using Nova.LCT.GigabitSystem.Files;
 using Nova.LCT.GigabitSystem.UI;
 using Nova.LCT.Message.Client;
 using Nova.LCT.Message.UI.Client;
+using Nova.Message.Common;
 using Xunit;
 
 namespace Embedded.Tests.Parts
@@ -17,6 +22,33 @@ namespace Embedded.Tests.Parts
         private static T Field<T>(object form, string name)
         {
             return (T)typeof(FormMain).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+        }
+
+        private static object Call(object form, string name)
+        {
+            Type type = form as Type ?? typeof(FormMain);
+            BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Public | (form is Type ? BindingFlags.Static : BindingFlags.Instance | BindingFlags.Static);
+            return type.GetMethod(name, flags).Invoke(form is Type ? null : form, null);
+        }
+
+        /// <summary>
+        /// The last line the analytics stand-in wrote within a few seconds after the call, or null.
+        /// </summary>
+        private static string NextEvent(Action call)
+        {
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ShenceEvents.log");
+            int before = File.Exists(file) ? File.ReadAllLines(file).Length : 0;
+            call();
+            for (int i = 0; i < 30; i++)
+            {
+                Thread.Sleep(100);
+                string[] lines = File.Exists(file) ? File.ReadAllLines(file) : new string[0];
+                if (lines.Length > before)
+                {
+                    return lines[lines.Length - 1];
+                }
+            }
+            return null;
         }
 
         private static FormMain ConnectedForm(out ILCTServerBaseProxy proxy)
@@ -90,7 +122,7 @@ namespace Embedded.Tests.Parts
             ILCTServerBaseProxy proxy;
             using (FormMain form = ConnectedForm(out proxy))
             {
-                typeof(FormMain).GetMethod("UserDefinedInit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+                Call(form, "UserDefinedInit");
                 ToolStripMenuItem menu = Field<ToolStripMenuItem>(form, "ToolStripMenuItem_Information");
                 Assert.Equal(2, menu.DropDownItems.Count);
                 Assert.Equal("a", menu.DropDownItems[0].Text);
@@ -108,6 +140,132 @@ namespace Embedded.Tests.Parts
                     Assert.True(done.WaitOne(3000));
                 }
                 Assert.Equal(new byte[] { 0x12, 0x34 }, stored);
+            }
+        }
+    
+        [Fact]
+        public void AMissingCommandFileIsReportedWhenClicked()
+        {
+            ILCTServerBaseProxy proxy;
+            using (FormMain form = ConnectedForm(out proxy))
+            {
+                ToolStripMenuItem item = new ToolStripMenuItem { Tag = Path.Combine(ConstValue.User_Defined, "removed.txt") };
+                item.Click += (s, e) => typeof(FormMain).GetMethod("UserDefineClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { s, e });
+                string shown = null;
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Nova.Windows.Forms.CustomMessageBox box in Application.OpenForms.OfType<Nova.Windows.Forms.CustomMessageBox>().ToList())
+                    {
+                        shown = box.Message;
+                        box.Close();
+                    }
+                };
+                timer.Start();
+                item.PerformClick();
+                timer.Stop();
+                Assert.Equal("不存在该文档!", shown);
+            }
+        }
+
+        [Fact]
+        public void AnalyticsEventsGoToTheirChannelsAndNoneWithThePrivacySwitchOn()
+        {
+            ILCTServerBaseProxy proxy;
+            using (FormMain form = ConnectedForm(out proxy))
+            {
+                Assert.Contains("\"event\":\"lct_home_page_click\"", NextEvent(() => form.HandleShenceData("画质引擎", null)));
+                Assert.Contains("\"event\":\"operation_LCT\"", NextEvent(() => form.HandleShenceData("发送", new Hashtable())));
+                string search = NextEvent(() => form.HandleShenceData("云端配置文件搜索", new Hashtable { { "search_type_var", "sn" }, { "value", "A1" }, { "result_var", "ok" } }));
+                Assert.Contains("\"event\":\"lct_config_search\"", search);
+                Assert.Contains("A1", search);
+
+                CloudBuryPointManager.Helper.ShenceDataHelper.SetConfigValue("PingBossPrivatizationSwitch", "true");
+                try
+                {
+                    Assert.Null(NextEvent(() => form.HandleShenceData("画质引擎", null)));
+                }
+                finally
+                {
+                    CloudBuryPointManager.Helper.ShenceDataHelper.SetConfigValue("PingBossPrivatizationSwitch", "false");
+                }
+            }
+        }
+
+        [Fact]
+        public void UpdateTmpFilesReplaceTheirFiles()
+        {
+            string folder = Path.Combine(Application.StartupPath, "UtmpTest");
+            Directory.CreateDirectory(folder);
+            try
+            {
+                File.WriteAllText(Path.Combine(folder, "a.dll"), "old");
+                File.WriteAllText(Path.Combine(folder, "a.dll.utmp"), "new");
+                Call(typeof(FormMain), "RecoverUpdateTmpFile");
+                Assert.Equal("new", File.ReadAllText(Path.Combine(folder, "a.dll")));
+                Assert.False(File.Exists(Path.Combine(folder, "a.dll.utmp")));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void PasswordIsReadFromConfigXmlThenConfigTxtThenTheInstallFolder()
+        {
+            string xml = ConstValue.CONFIG_FOLDER + "PassWord.xml";
+            string txt = ConstValue.CONFIG_FOLDER + "PassWord.txt";
+            File.Delete(xml);
+            File.Delete(txt);
+            using (FormMain form = new FormMain())
+            {
+                Assert.Equal("DEFAULT_PASSWORD", Field<string>(form, "ADVANCED_USER_PW"));
+                try
+                {
+                    Directory.CreateDirectory(ConstValue.CONFIG_FOLDER);
+                    File.WriteAllText(txt, "fromtxt");
+                    Call(form, "GetPassWord");
+                    Assert.Equal("fromtxt", Field<string>(form, "ADVANCED_USER_PW"));
+                    PasswordLogFile.CreateDefaultPasswordFile(xml, PasswordLogType.AdvanceUser.ToString(), "fromxml");
+                    Call(form, "GetPassWord");
+                    Assert.Equal("fromxml", Field<string>(form, "ADVANCED_USER_PW"));
+                }
+                finally
+                {
+                    File.Delete(xml);
+                    File.Delete(txt);
+                }
+            }
+        }
+
+        [Fact]
+        public void ReadConfigFileTakesTheSavedLanguageOrChinese()
+        {
+            Type program = typeof(FormMain).Assembly.GetType("Nova.GigabitController.Program");
+            File.Delete(ConstValue.APPLICATION_CONFIG_FILE);
+            Call(program, "ReadConfigFile");
+            Assert.EndsWith(@"Lang\zh-CN\FormMain.zh-CN.resources", Nova.Windows.Forms.CustomMessageBox.LangFileName);
+
+            string langFolder = Path.Combine(Application.StartupPath, "Lang", "en");
+            Directory.CreateDirectory(langFolder);
+            Directory.CreateDirectory(ConstValue.CONFIG_FOLDER);
+            try
+            {
+                File.WriteAllText(ConstValue.APPLICATION_CONFIG_FILE, "<ProgramConfig><LastLangExtern>en</LastLangExtern></ProgramConfig>");
+                using (ResourceWriter writer = new ResourceWriter(Path.Combine(langFolder, "FormMain.en.resources")))
+                {
+                    writer.AddResource("FormMain_String", new Hashtable { { "ProgramHasStart", "Already running" } });
+                }
+                Call(program, "ReadConfigFile");
+                Assert.EndsWith(@"Lang\en\FormMain.en.resources", Nova.Windows.Forms.CustomMessageBox.LangFileName);
+                Hashtable table = (Hashtable)program.GetField("_hsLangTable", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                Assert.Equal("Already running", table["ProgramHasStart"]);
+            }
+            finally
+            {
+                File.Delete(ConstValue.APPLICATION_CONFIG_FILE);
+                Directory.Delete(Path.Combine(Application.StartupPath, "Lang"), true);
             }
         }
     }
