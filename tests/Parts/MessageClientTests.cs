@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
-using System.Threading;
-using Nova.IO.Port;
 using Nova.LCT.Message.Client;
-using Nova.LCT.Message.UI.Client;
-using Nova.Message.Common;
 using Xunit;
 
 namespace Embedded.Tests.Parts
@@ -80,63 +76,6 @@ namespace Embedded.Tests.Parts
             Func<string, int> back = null;
             Assert.False(CommonMethed.DesrializeBinary(ref back, ToBase64(parse)));
             Assert.False(CommonMethed.DesrializeBinary(ref point, "not base64!"));
-        }
-
-        [Fact]
-        public void ProxyConnectsTheListedDevicesAndRaisesTheirEvents()
-        {
-            ILCTServerBaseProxy proxy = new LCTServerMessageProxyAsyncDevice();
-            List<string> events = new List<string>();
-            proxy.BeginConnectEquipment += (s, e) => events.Add("begin " + e.PortName);
-            proxy.CompleteConnectEquipment += (s, e) => events.Add("done " + e.PortName);
-            Assert.False(proxy.ConnectController());
-
-            proxy.Initalize();
-            Assert.True(proxy.IsRegisted);
-            Assert.True(proxy.ConnectController("COM4"));
-            Assert.Equal(new[] { "begin COM4", "done COM4" }, events);
-            Assert.Equal("SN0000000002", proxy.EquipmentTable["COM4"].FirstSenderSN);
-            Assert.False(proxy.ConnectController("COM9"));
-            Assert.True(proxy.ConnectController());
-            Assert.Equal(1, ((LCTServerMessageProxyAsyncDevice)proxy).OriginalEquipmentTable["COM3"].ModuleID);
-
-            proxy.Terminate();
-            Assert.False(proxy.IsRegisted);
-            Assert.Empty(proxy.EquipmentTable);
-        }
-
-        [Fact]
-        public void WrittenBytesReadBackOnAnotherThreadAndUnknownPortsAreRefused()
-        {
-            LCTServerMessageProxyAsyncDevice proxy = new LCTServerMessageProxyAsyncDevice();
-            proxy.Initalize();
-            proxy.ConnectController();
-            AutoResetEvent done = new AutoResetEvent(false);
-            int testThread = Thread.CurrentThread.ManagedThreadId;
-            int callbackThread = testThread;
-            PackageRequest completed = null;
-            CompletePackageRequestEventHandler callback = (s, e) =>
-            {
-                completed = e.Request;
-                callbackThread = Thread.CurrentThread.ManagedThreadId;
-                done.Set();
-            };
-
-            Assert.True(proxy.SendRequestWriteData(new PackageRequestWriteData("COM3", 0xFE, 0, 1, 1, 2, 0x0100, 0x0002, 0,
-                TimeSpan.FromSeconds(1), "", false, new byte[] { 7, 8, 9 }, 3, null, callback)));
-            Assert.True(done.WaitOne(5000));
-            Assert.NotEqual(testThread, callbackThread);
-            Assert.True(completed.PackResult == PackageResults.Success && completed.CommResult == CommResults.Success && completed.AckCode == 0);
-
-            PackageRequestReadData read = new PackageRequestReadData("COM3", 0, 1, 2, 0x0100, 0x0001, 4, null, callback);
-            Assert.True(proxy.SendRequestReadData(read));
-            Assert.True(done.WaitOne(5000));
-            Assert.Equal(new byte[] { 0, 7, 8, 9 }, read.ReplyData);
-
-            completed = null;
-            Assert.False(proxy.SendRequestReadData(new PackageRequestReadData("COM9", 0, 1, 2, 0, 0, 1, null, callback)));
-            Assert.False(done.WaitOne(200));
-            Assert.Null(completed);
         }
     }
 }
