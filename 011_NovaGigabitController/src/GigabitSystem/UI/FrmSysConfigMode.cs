@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using BRARARIO.MarsProxy.Mode;
 using Nova.LCT.GigabitSystem.Common;
 using Nova.LCT.Message.Client;
-using Nova.Message.Common;
+using Nova.LCT.Ncp.Manager;
 
 namespace Nova.LCT.GigabitSystem.UI
 {
@@ -24,8 +23,6 @@ namespace Nova.LCT.GigabitSystem.UI
         /// </summary>
         public const uint SCREEN_CONFIG_ADDRESS = 0x03000000;
         public const int SCREEN_CONFIG_LENGTH = 4096;
-
-        private const int READ_TIMEOUT = 3000;
 
         private readonly ILCTFunctionForm _owner;
         private readonly ComboBox _portBox = new ComboBox();
@@ -101,7 +98,7 @@ namespace Nova.LCT.GigabitSystem.UI
             SenderReduInfoDic = new Dictionary<string, Dictionary<string, SenderRedundancyInfo>>();
             ScanBoardInfo = new List<ScanBoardPosition>();
 
-            byte[] data = Read(portName, SCREEN_CONFIG_ADDRESS, SCREEN_CONFIG_LENGTH);
+            byte[] data = new DataFromScannerForNcp(ServerProxy, portName).ReadData(SCREEN_CONFIG_ADDRESS, SCREEN_CONFIG_LENGTH);
             if (data == null)
             {
                 return false;
@@ -141,28 +138,6 @@ namespace Nova.LCT.GigabitSystem.UI
                 screens.Clear();
             }
             return screens;
-        }
-
-        private byte[] Read(string portName, uint address, int length)
-        {
-            byte[] reply = null;
-            using (ManualResetEvent done = new ManualResetEvent(false))
-            {
-                PackageRequestReadData request = new PackageRequestReadData(portName, 0, 0, 0, (ushort)(address >> 16), (ushort)(address & 0xFFFF), length, null,
-                    (s, e) =>
-                    {
-                        if (e.Request.CommResult == Nova.IO.Port.CommResults.Ok && e.Request.AckCode == 0)
-                        {
-                            reply = ((PackageRequestReadData)e.Request).ReplyData;
-                        }
-                        done.Set();
-                    });
-                if (!ServerProxy.SendRequestReadData(request) || !done.WaitOne(READ_TIMEOUT))
-                {
-                    return null;
-                }
-            }
-            return reply;
         }
     }
 }

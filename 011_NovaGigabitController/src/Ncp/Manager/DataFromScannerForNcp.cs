@@ -25,21 +25,37 @@ namespace Nova.LCT.Ncp.Manager
         /// </summary>
         public NcpFileModel.ScanBdShowType GetScanBdState(string portName)
         {
-            bool answered = false;
+            return Read(portName, 0, 1) != null ? NcpFileModel.ScanBdShowType.Done : NcpFileModel.ScanBdShowType.None;
+        }
+
+        /// <summary>
+        /// The bytes at the address of sender 0, output 0, board 0 of the port; null when it does not answer.
+        /// </summary>
+        public byte[] ReadData(uint address, int length)
+        {
+            return Read(_portName, address, length);
+        }
+
+        private byte[] Read(string portName, uint address, int length)
+        {
+            byte[] reply = null;
             using (ManualResetEvent done = new ManualResetEvent(false))
             {
-                PackageRequestReadData request = new PackageRequestReadData(portName, 0, 0, 0, 0, 0, 1, null,
+                PackageRequestReadData request = new PackageRequestReadData(portName, 0, 0, 0, (ushort)(address >> 16), (ushort)(address & 0xFFFF), length, null,
                     (sender, e) =>
                     {
-                        answered = e.Request.CommResult == Nova.IO.Port.CommResults.Ok && e.Request.AckCode == 0;
+                        if (e.Request.CommResult == Nova.IO.Port.CommResults.Ok && e.Request.AckCode == 0)
+                        {
+                            reply = ((PackageRequestReadData)e.Request).ReplyData;
+                        }
                         done.Set();
                     });
                 if (!_proxy.SendRequestReadData(request) || !done.WaitOne(READ_TIMEOUT))
                 {
-                    return NcpFileModel.ScanBdShowType.None;
+                    return null;
                 }
             }
-            return answered ? NcpFileModel.ScanBdShowType.Done : NcpFileModel.ScanBdShowType.None;
+            return reply;
         }
     }
 }
