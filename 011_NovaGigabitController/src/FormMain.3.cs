@@ -10,7 +10,6 @@ using CloudBuryPointManager;
 using ImagequalityEngine;
 using BRARARIO.MarsProxy.Mode;
 using Nova.LCT.GigabitSystem.Common;
-using Nova.LCT.GigabitSystem.Files;
 using Nova.LCT.GigabitSystem.UI;
 using Nova.LCT.Message.Client;
 using Nova.LCT.Message.UI.Client;
