@@ -234,6 +234,7 @@ namespace Nova.GigabitController
             // closes.
             _ledScreenConfig.SetQuickConfigButtonVisible(false);
             Application.DoEvents();
+            Interlocked.Exchange(ref _stripBtLockState, 0);
             CloseProcessForm();
         }
         #endregion

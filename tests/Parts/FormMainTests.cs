@@ -17,6 +17,10 @@ using Xunit;
 
 namespace Embedded.Tests.Parts
 {
+    /// <summary>
+    /// The main window; its start sets the program's proxy that part 003 reads through.
+    /// </summary>
+    [Collection("ServerProxy")]
     public class FormMainTests
     {
         private static T Field<T>(object form, string name)
@@ -62,24 +66,96 @@ namespace Embedded.Tests.Parts
             return form;
         }
 
-        [Fact]
-        public void ScreenConfigurationReadsThePortAndOpensItsScreens()
+        /// <summary>
+        /// The main window as Program.Main shows it, once it lists the stand-in's controllers; the
+        /// updater's setting AutoStartState keeps the updater from starting.
+        /// </summary>
+        private static FormMain LoadedForm()
         {
-            ILCTServerBaseProxy proxy;
-            using (FormMain form = ConnectedForm(out proxy))
+            string updater = Path.Combine(Application.StartupPath, "AutoUpgrade");
+            Directory.CreateDirectory(updater);
+            File.WriteAllText(Path.Combine(updater, "AutoUpgrade.exe"), "");
+            File.WriteAllText(Path.Combine(updater, "AutoUpgrade.exe.config"),
+                "<configuration><appSettings><add key=\"AutoStartState\" value=\"true\" /></appSettings></configuration>");
+            FormMain form = new FormMain();
+            form.Show();
+            ListView list = Field<ListView>(form, "listView_Equipment");
+            for (int i = 0; i < 100 && list.Items.Count == 0; i++)
             {
-                FrmSysConfigMode dialog = new FrmSysConfigMode(proxy, form);
-                dialog.Show();
-                dialog.DialogResult = DialogResult.Retry;
-                dialog.Close();
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return form;
+        }
 
+        /// <summary>
+        /// Clicks a menu entry of the main window and lets answer act on the dialog it must open.
+        /// </summary>
+        private static void ClickAndAnswer<T>(FormMain form, string menu, Action<T> answer) where T : Form
+        {
+            bool answered = false;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Modal);
+                if (dialog != null)
+                {
+                    timer.Stop();
+                    answered = true;
+                    answer(dialog);
+                }
+            };
+            timer.Start();
+            Field<ToolStripMenuItem>(form, menu).PerformClick();
+            timer.Dispose();
+            Assert.True(answered);
+        }
+
+        [Fact]
+        public void ScreenConfigurationReadsThePortOpensItsScreensAndRestoresOrReloadsThem()
+        {
+            using (FormMain form = LoadedForm())
+            {
+                ClickAndAnswer<FrmSysConfigMode>(form, "ToolStripMenuItem_ScreenConfig", d => d.DialogResult = DialogResult.Retry);
                 FrmLedScreenConfig screens = Field<FrmLedScreenConfig>(form, "_ledScreenConfig");
                 Assert.Equal("COM3", screens.SelectedPortName);
                 Assert.Equal(2, screens.LEDDisplayInfo.Count);
                 Assert.Equal(1920, screens.LEDDisplayInfo[0].GetScreenSize().Width);
                 Assert.Equal(Nova.LCT.Ncp.Manager.NcpFileModel.ScanBdShowType.Done, screens.ScanBdShow);
                 Assert.True(screens.Visible);
-                Assert.Equal(0, Field<int>(form, "_stripBtLockState"));
+
+                ClickAndAnswer<FrmSysConfigMode>(form, "ToolStripMenuItem_ScreenConfig", d => d.DialogResult = DialogResult.Retry);
+                Assert.Same(screens, Field<FrmLedScreenConfig>(form, "_ledScreenConfig"));
+                Assert.True(screens.Visible);
+
+                ClickAndAnswer<FrmSysConfigMode>(form, "ToolStripMenuItem_ScreenConfig", d =>
+                {
+                    d.Controls.OfType<ComboBox>().Single().SelectedItem = "COM4";
+                    d.DialogResult = DialogResult.Retry;
+                });
+                Assert.Equal("COM4", screens.SelectedPortName);
+                Assert.Empty(screens.LEDDisplayInfo);
+            }
+        }
+
+        [Fact]
+        public void ImageQualityAfterApplyToAllRestoresTheGammaOfTheCardReadFromThePort()
+        {
+            using (FormMain form = LoadedForm())
+            {
+                ClickAndAnswer<FrmSysConfigMode>(form, "ToolStripMenuItem_ScreenConfig", d => d.DialogResult = DialogResult.OK);
+                ClickAndAnswer<ImagequalityEngine.ImagequalityEdit>(form, "ToolStripMenuItem_ImageQuality", d =>
+                {
+                    ((Button)d.Controls.Find("btnRecoveryGamma", true)[0]).PerformClick();
+                    d.Close();
+                });
+                Nova.LCT.Ncp.Manager.DataFromScannerForNcp card = new Nova.LCT.Ncp.Manager.DataFromScannerForNcp(Field<ILCTServerBaseProxy>(form, "_proxy"), "COM3");
+                byte[] gamma = null;
+                for (int i = 0; i < 50 && (gamma == null || gamma[0] != 28); i++)
+                {
+                    gamma = card.ReadData((uint)Nova.Equipment.Protocol.AddressMapping.ScannerGammaValueAddr, 1);
+                }
+                Assert.Equal(28, gamma[0]);
             }
         }
 

@@ -11,8 +11,9 @@ namespace Nova.LCT.GigabitSystem.Common
         public ChipType DriverChipType { get; set; }
 
         /// <summary>
-        /// The module's row decoder.
+        /// The module's row decoder; not in the stored XML, as DecodeType names no value yet.
         /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
         public DecodeType DecType { get; set; }
 
         /// <summary>

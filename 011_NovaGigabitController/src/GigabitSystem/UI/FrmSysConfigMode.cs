@@ -11,7 +11,7 @@ using Nova.LCT.Ncp.Manager;
 namespace Nova.LCT.GigabitSystem.UI
 {
     /// <summary>
-    /// 系统配置: picks a port, reads its sender and screen configuration from the hardware and
+    /// 系统配置: picks a port, reads its sender, screen and receiving-card configuration from the hardware and
     /// calls the main window back with the result it was closed with (OK: apply to all ports,
     /// Retry: open the screen configuration, Cancel).
     /// </summary>
@@ -23,6 +23,13 @@ namespace Nova.LCT.GigabitSystem.UI
         /// </summary>
         public const uint SCREEN_CONFIG_ADDRESS = 0x03000000;
         public const int SCREEN_CONFIG_LENGTH = 4096;
+
+        /// <summary>
+        /// Where the receiving card keeps its ScanBoardProperty: up to SCAN_BOARD_CONFIG_LENGTH bytes
+        /// of the UTF-8 XML that XmlSerializer writes for it, ended by a zero byte.
+        /// </summary>
+        public const uint SCAN_BOARD_CONFIG_ADDRESS = 0x03001000;
+        public const int SCAN_BOARD_CONFIG_LENGTH = 4096;
 
         private readonly ILCTFunctionForm _owner;
         private readonly ComboBox _portBox = new ComboBox();
@@ -98,12 +105,16 @@ namespace Nova.LCT.GigabitSystem.UI
             SenderReduInfoDic = new Dictionary<string, Dictionary<string, SenderRedundancyInfo>>();
             ScanBoardInfo = new List<ScanBoardPosition>();
 
-            byte[] data = new DataFromScannerForNcp(ServerProxy, portName).ReadData(SCREEN_CONFIG_ADDRESS, SCREEN_CONFIG_LENGTH);
+            DataFromScannerForNcp reader = new DataFromScannerForNcp(ServerProxy, portName);
+            byte[] data = reader.ReadData(SCREEN_CONFIG_ADDRESS, SCREEN_CONFIG_LENGTH);
             if (data == null)
             {
                 return false;
             }
             LEDDisplayInfo = ParseScreens(Encoding.UTF8.GetString(data).Split('\0')[0]);
+            // Nothing stored or unreadable leaves it null, so the main window keeps the card it had.
+            byte[] card = reader.ReadData(SCAN_BOARD_CONFIG_ADDRESS, SCAN_BOARD_CONFIG_LENGTH);
+            ScanBoardProp = card == null ? null : CommonMethed.DeserializeXml<ScanBoardProperty>(Encoding.UTF8.GetString(card).Split('\0')[0]);
             AllCommPortLedDisplayDic = new Dictionary<string, List<LEDDisplayInfo>> { { portName, LEDDisplayInfo } };
             IsAllCommInfoChanged = true;
             return true;
