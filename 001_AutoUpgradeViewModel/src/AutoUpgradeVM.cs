@@ -177,6 +177,7 @@ namespace AutoUpgrade.ViewModel
                     }
                     SystemLogger.WriteLog(string.Format("差异文件数量:{0}", diff.Count));
                     string filepath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"NovaLCT 2012\Config\UpgradeInfo.txt");
+                    Directory.CreateDirectory(Path.GetDirectoryName(filepath));
                     if (File.Exists(filepath))
                         File.Delete(filepath);
                     if (diff.Count > 0)

@@ -134,7 +134,8 @@ namespace Nova.GigabitController
         }
 
         /// <summary>
-        /// Shows the connected controllers, takes the first as the current card and reports the connection.
+        /// Shows the connected controllers, takes the first as the current card, keeps the SN of an
+        /// asynchronous one and reports the connection.
         /// </summary>
         private void Proxy_CompleteConnectAllController(object sender, EventArgs e)
         {
@@ -148,6 +149,10 @@ namespace Nova.GigabitController
                     if (string.IsNullOrEmpty(CloudServerManager.CurCare._port_name))
                     {
                         CloudServerManager.CurCare = new CareInfo { _sn = pair.Value.FirstSenderSN, _moduleID = pair.Value.ModuleID, _port_name = pair.Key };
+                    }
+                    if (HardwareInfo.HardwareInfoList.IsAsynchronous(pair.Value.ModuleID))
+                    {
+                        AsyncDeviceVersion.Instance().IntSn = AsyncDeviceVersion.Instance().RealSN = pair.Value.FirstSenderSN;
                     }
                 }
                 HandleShenceData("启动", null);

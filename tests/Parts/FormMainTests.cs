@@ -36,9 +36,10 @@ namespace Embedded.Tests.Parts
         }
 
         /// <summary>
-        /// The last line the analytics stand-in wrote within a few seconds after the call, or null.
+        /// The first line of the event (any event when null) the analytics stand-in wrote within a
+        /// few seconds after the call, or null.
         /// </summary>
-        private static string NextEvent(Action call)
+        private static string NextEvent(Action call, string name = null)
         {
             string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ShenceEvents.log");
             int before = File.Exists(file) ? File.ReadAllLines(file).Length : 0;
@@ -47,9 +48,10 @@ namespace Embedded.Tests.Parts
             {
                 Thread.Sleep(100);
                 string[] lines = File.Exists(file) ? File.ReadAllLines(file) : new string[0];
-                if (lines.Length > before)
+                string line = lines.Skip(before).FirstOrDefault(l => name == null || l.Contains("\"event\":\"" + name + "\""));
+                if (line != null)
                 {
-                    return lines[lines.Length - 1];
+                    return line;
                 }
             }
             return null;
@@ -247,9 +249,12 @@ namespace Embedded.Tests.Parts
         [Fact]
         public void AnalyticsEventsGoToTheirChannelsAndNoneWithThePrivacySwitchOn()
         {
-            ILCTServerBaseProxy proxy;
-            using (FormMain form = ConnectedForm(out proxy))
+            FormMain form = null;
+            string start = NextEvent(() => form = LoadedForm(), "lct_start");
+            using (form)
             {
+                // COM5 is an asynchronous T3: its SN comes from AsyncDeviceVersion.
+                Assert.Contains("\"SnListVar\":\"SN0000000001,SN0000000002,SN0000000003\"", start);
                 Assert.Contains("\"event\":\"lct_home_page_click\"", NextEvent(() => form.HandleShenceData("画质引擎", null)));
                 Assert.Contains("\"event\":\"operation_LCT\"", NextEvent(() => form.HandleShenceData("发送", new Hashtable())));
                 string search = NextEvent(() => form.HandleShenceData("云端配置文件搜索", new Hashtable { { "search_type_var", "sn" }, { "value", "A1" }, { "result_var", "ok" } }));

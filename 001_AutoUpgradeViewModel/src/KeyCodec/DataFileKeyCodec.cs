@@ -1,3 +1,4 @@
+// Stand-in for the maker's codec of a package's file list, whose cipher is not available: Base64.
 using System;
 using System.Text;
 
