@@ -17,10 +17,6 @@ using Xunit;
 
 namespace Embedded.Tests.Parts
 {
-    /// <summary>
-    /// The main window; its start sets the program's proxy that part 003 reads through.
-    /// </summary>
-    [Collection("ServerProxy")]
     public class FormMainTests
     {
         private static T Field<T>(object form, string name)

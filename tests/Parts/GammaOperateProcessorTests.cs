@@ -17,7 +17,6 @@ namespace Embedded.Tests.Parts
     /// <summary>
     /// Part 003 against the controller stand-in (ports COM3 and COM4 connected).
     /// </summary>
-    [Collection("ServerProxy")]
     public class GammaOperateProcessorTests
     {
         private static readonly int[] Gray = { 13, 14 };
