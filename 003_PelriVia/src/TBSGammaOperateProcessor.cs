@@ -7,6 +7,7 @@ using System.IO;
 using Nova.Lct.Framework.Common.Config;
 using Nova.Lct.Framework.Common.Other;
 using Nova.Equipment.Protocol;
+using Nova.Equipment.Protocol.TGProtocol;
 using Nova.LCT.Message.Client;
 using Nova.Message.Common;
 using Nova.IO.Port;

@@ -20,11 +20,10 @@ app.UseWebSockets();
 JsonNode device = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "device.json")));
 var clients = new ConcurrentDictionary<WebSocket, SemaphoreSlim>();
 
-// Hardware queries: the connection mode and cabinet state, the receiver cards.
+// Hardware queries: the connection mode, the receiver cards; the posted cabinet state is kept.
 app.MapGet("/api/v1/xcenter/device", () => Results.Json(new
 {
     connectionMode = (string)device["connectionMode"],
-    cabinetState = (int)device["cabinetState"],
 }));
 app.MapGet("/api/v1/xcenter/device/receivercards", () => Results.Text(device["receiverCards"].ToJsonString(), "application/json"));
 app.MapPost("/api/v1/xcenter/cabinet/state", (JsonObject body) =>

@@ -11,7 +11,6 @@ using Nova.LCT.GigabitSystem.Common;
 using Nova.LCT.GigabitSystem.Files;
 using Nova.LCT.GigabitSystem.UI;
 using Nova.LCT.Message.Client;
-using Nova.LCT.Message.UI.Client;
 using Nova.Message.Common;
 using Xunit;
 
@@ -53,15 +52,20 @@ namespace Embedded.Tests.Parts
             return null;
         }
 
-        private static FormMain ConnectedForm(out ILCTServerBaseProxy proxy)
+        /// <summary>
+        /// The user-defined command files, name and text in turn, in place of any there.
+        /// </summary>
+        private static void CommandFiles(params string[] nameAndText)
         {
-            FormMain form = new FormMain();
-            proxy = new LCTServerMessageProxyAsyncDevice();
-            proxy.Initalize();
-            proxy.ConnectController();
-            typeof(FormMain).GetField("_proxy", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, proxy);
-            System.IntPtr handle = form.Handle;
-            return form;
+            Directory.CreateDirectory(ConstValue.User_Defined);
+            foreach (string file in Directory.GetFiles(ConstValue.User_Defined))
+            {
+                File.Delete(file);
+            }
+            for (int i = 0; i < nameAndText.Length; i += 2)
+            {
+                File.WriteAllText(Path.Combine(ConstValue.User_Defined, nameAndText[i]), nameAndText[i + 1]);
+            }
         }
 
         /// <summary>
@@ -107,6 +111,32 @@ namespace Embedded.Tests.Parts
             Field<ToolStripMenuItem>(form, menu).PerformClick();
             timer.Dispose();
             Assert.True(answered);
+        }
+
+        [Fact]
+        public void TheStartListsTheStandInsControllersAndReportsThem()
+        {
+            FormMain form = null;
+            string start = NextEvent(() => form = LoadedForm(), "lct_start");
+            using (form)
+            {
+                ListView list = Field<ListView>(form, "listView_Equipment");
+                Assert.Equal(new[] { "COM3", "COM4", "COM5" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
+                Assert.Equal("T3", list.Items[2].SubItems[1].Text);
+                Assert.Contains("\"IdListVar\":\"1,12545,38402\"", start);
+            }
+        }
+
+        [Fact]
+        public void TheProgramPutsItselfIntoTheFirewallsAuthorizedApplications()
+        {
+            Type program = typeof(FormMain).Assembly.GetType("Nova.GigabitController.Program");
+            program.GetMethod("NetFwAddApps").Invoke(null, new object[] { "SyveTra", "/opt/NovaGigabitController.exe" });
+            NetFwTypeLib.INetFwMgr manager = (NetFwTypeLib.INetFwMgr)Activator.CreateInstance(NetFwTypeLib.ProgIdTypes.GetTypeFromProgID("HNetCfg.FwMgr"));
+            NetFwTypeLib.INetFwAuthorizedApplication app = manager.LocalPolicy.CurrentProfile.AuthorizedApplications.Cast<NetFwTypeLib.INetFwAuthorizedApplication>()
+                .Single(a => a.ProcessImageFileName == "/opt/NovaGigabitController.exe");
+            Assert.Equal("SyveTra", app.Name);
+            Assert.True(app.Enabled);
         }
 
         [Fact]
@@ -160,21 +190,12 @@ namespace Embedded.Tests.Parts
         [Fact]
         public void CancelAndOkLeaveNoScreenWindowOpenAndUnlock()
         {
-            ILCTServerBaseProxy proxy;
-            using (FormMain form = ConnectedForm(out proxy))
+            using (FormMain form = LoadedForm())
             {
-                typeof(FormMain).GetField("_stripBtLockState", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, 1);
-                FrmSysConfigMode dialog = new FrmSysConfigMode(proxy, form);
-                dialog.Show();
-                dialog.DialogResult = DialogResult.Cancel;
-                dialog.Close();
+                ClickAndAnswer<FrmSysConfigMode>(form, "ToolStripMenuItem_ScreenConfig", d => d.DialogResult = DialogResult.Cancel);
                 Assert.Null(Field<FrmLedScreenConfig>(form, "_ledScreenConfig"));
-                Assert.Equal(0, Field<int>(form, "_stripBtLockState"));
 
-                dialog = new FrmSysConfigMode(proxy, form);
-                dialog.Show();
-                dialog.DialogResult = DialogResult.OK;
-                dialog.Close();
+                ClickAndAnswer<FrmSysConfigMode>(form, "ToolStripMenuItem_ScreenConfig", d => d.DialogResult = DialogResult.OK);
                 FrmLedScreenConfig screens = Field<FrmLedScreenConfig>(form, "_ledScreenConfig");
                 Assert.False(screens.Visible);
                 Assert.True(screens.IsSendScreenInfo);
@@ -185,18 +206,10 @@ namespace Embedded.Tests.Parts
         [Fact]
         public void UserDefinedMenuListsAtMostTheMaxCountAndAClickWritesTheFile()
         {
-            Directory.CreateDirectory(ConstValue.User_Defined);
-            foreach (string file in Directory.GetFiles(ConstValue.User_Defined))
+            CommandFiles("a.txt", "# two bytes\n0 0 0 0x100 0x12 0x34\n", "b.txt", "0 0 0 0x200 1\n", "c.txt", "0 0 0 0x300 1\n");
+            using (FormMain form = LoadedForm())
             {
-                File.Delete(file);
-            }
-            File.WriteAllText(Path.Combine(ConstValue.User_Defined, "a.txt"), "# two bytes\n0 0 0 0x100 0x12 0x34\n");
-            File.WriteAllText(Path.Combine(ConstValue.User_Defined, "b.txt"), "0 0 0 0x200 1\n");
-            File.WriteAllText(Path.Combine(ConstValue.User_Defined, "c.txt"), "0 0 0 0x300 1\n");
-            ILCTServerBaseProxy proxy;
-            using (FormMain form = ConnectedForm(out proxy))
-            {
-                Call(form, "UserDefinedInit");
+                ILCTServerBaseProxy proxy = Field<ILCTServerBaseProxy>(form, "_proxy");
                 ToolStripMenuItem menu = Field<ToolStripMenuItem>(form, "ToolStripMenuItem_Information");
                 Assert.Equal(2, menu.DropDownItems.Count);
                 Assert.Equal("a", menu.DropDownItems[0].Text);
@@ -220,11 +233,11 @@ namespace Embedded.Tests.Parts
         [Fact]
         public void AMissingCommandFileIsReportedWhenClicked()
         {
-            ILCTServerBaseProxy proxy;
-            using (FormMain form = ConnectedForm(out proxy))
+            CommandFiles("removed.txt", "0 0 0 0x100 1\n");
+            using (FormMain form = LoadedForm())
             {
-                ToolStripMenuItem item = new ToolStripMenuItem { Tag = Path.Combine(ConstValue.User_Defined, "removed.txt") };
-                item.Click += (s, e) => typeof(FormMain).GetMethod("UserDefineClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { s, e });
+                File.Delete(Path.Combine(ConstValue.User_Defined, "removed.txt"));
+                ToolStripItem item = Field<ToolStripMenuItem>(form, "ToolStripMenuItem_Information").DropDownItems[0];
                 string shown = null;
                 System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
                 timer.Tick += (s, e) =>

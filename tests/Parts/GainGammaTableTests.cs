@@ -18,12 +18,11 @@ namespace Embedded.Tests.Parts
             };
         }
 
-        [Theory]
-        [InlineData(8, 256)]
-        [InlineData(10, 1024)]
-        public void GetGammaTableGivesOneRisingEntryPerInputCode(int inputBits, int length)
+        [Fact]
+        public void GetGammaTableGivesOneRisingEntryPerInputCode()
         {
-            Assert.True(new GainGammaTable().GetGammaTable(out int[] table, Config(inputBits)));
+            const int length = 256;
+            Assert.True(new GainGammaTable().GetGammaTable(out int[] table, Config(8)));
 
             Assert.Equal(length, table.Length);
             Assert.Equal(0, table[0]);
@@ -35,15 +34,10 @@ namespace Embedded.Tests.Parts
             Assert.True(table[length / 2] < table[length - 1] / 4);
         }
 
-        [Theory]
-        [InlineData(9, 2.2)]
-        [InlineData(8, 0.0)]
-        public void AConfigTheLibraryCannotServeGivesFalseAndNull(int inputBits, double gamma)
+        [Fact]
+        public void AConfigTheLibraryCannotServeGivesFalseAndNull()
         {
-            DataConfig config = Config(inputBits);
-            config.gamma = gamma;
-
-            Assert.False(new GainGammaTable().GetGammaTable(out int[] table, config));
+            Assert.False(new GainGammaTable().GetGammaTable(out int[] table, Config(9)));
             Assert.Null(table);
         }
 

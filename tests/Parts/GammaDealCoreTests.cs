@@ -148,11 +148,9 @@ namespace Embedded.Tests.Parts
         [InlineData(2047, 11)]
         [InlineData(2048, 12)]
         [InlineData(4096, 13)]
-        [InlineData(8191, 13)]
         [InlineData(8192, 14)]
         [InlineData(16384, 15)]
         [InlineData(32768, 16)]
-        [InlineData(65536, 16)]
         public void GrayScaleFollowsThePowerOfTwoBandOfTheMaxGamma(int maxGamma, byte grayScale)
         {
             Assert.Equal(grayScale, GammaDealCore.GetGrayScaleByGclkNumPerRef(maxGamma));

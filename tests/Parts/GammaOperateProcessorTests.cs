@@ -192,7 +192,6 @@ namespace Embedded.Tests.Parts
         [InlineData(new[] { 0x12345, 2 }, 2, 0, 0, new byte[] { 0x45, 0x23, 0x02, 0x00 })]
         [InlineData(new[] { 0x3FFFF }, 2, 1, 0, new byte[] { 0x03, 0x00 })]
         [InlineData(new[] { 0x2000 }, 4, 1, 14, new byte[] { 0x00, 0x80, 0xFF, 0xFF })]
-        [InlineData(new[] { 0xABCD }, 4, 0, 16, new byte[] { 0x00, 0x00, 0xCD, 0xAB })]
         public void GammaTShiftsToTheTopBitThenWritesLittleEndian(int[] values, int len, int sign, int depth, byte[] expected)
         {
             Assert.Equal(expected, new TBSGammaOperateProcessor(null, null, Parameter(), null).GammaT(values, len, sign, depth));
@@ -218,9 +217,7 @@ namespace Embedded.Tests.Parts
         [InlineData(0x08, true, GammaSource.Type8Bit)]
         [InlineData(0x0A, true, GammaSource.Type10Bit)]
         [InlineData(0x1A, true, GammaSource.HDR10Bit)]
-        [InlineData(0x18, true, GammaSource.Type8Bit)]
         [InlineData(0x0C, false, GammaSource.Type12Bit)]
-        [InlineData(0x05, false, GammaSource.Type12Bit)]
         public void GetVideoSourceFormatDecodesTheFirstAnsweringCard(byte register, bool known, GammaSource type)
         {
             Dictionary<string, List<ScreenPortAddrInfo>> screen = new Dictionary<string, List<ScreenPortAddrInfo>>

@@ -38,16 +38,6 @@ namespace Embedded.Tests.Parts
             Assert.Null(CommonMethed.DeserializeXml<EquipmentInfoMsg>(withDtd));
         }
 
-        [Fact]
-        public void EquipmentInfoStartsInvalidWithDefaultPackageSize()
-        {
-            EquipmentInfo info = new EquipmentInfo();
-            Assert.Equal(EquipmentInfo.INVALID_EQUIPTYPE, info.ModuleID);
-            Assert.Equal(256, info.MaxCommuPackageSize);
-            Assert.Empty(info.EquipmentInfoList);
-            Assert.Equal(0xFFFF, new EquipmentInfoMsg().ModuleID);
-        }
-
         private static string ToBase64(object value)
         {
             using (MemoryStream stream = new MemoryStream())

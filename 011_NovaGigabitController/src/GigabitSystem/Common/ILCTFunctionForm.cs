@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Windows.Forms;
 using Nova.LCT.GigabitSystem.UI;
 
@@ -13,10 +12,5 @@ namespace Nova.LCT.GigabitSystem.Common
         /// The system-configuration dialog closed with the given result.
         /// </summary>
         void ReadRxCfgxAndInitFrm(FrmSysConfigMode frmConfig, DialogResult res);
-
-        /// <summary>
-        /// Reports a UI action to the usage analytics.
-        /// </summary>
-        void HandleShenceData(string key, Hashtable tableData);
     }
 }
