@@ -81,12 +81,7 @@ namespace Embedded.Tests.Parts
                 "<configuration><appSettings><add key=\"AutoStartState\" value=\"true\" /></appSettings></configuration>");
             FormMain form = new FormMain();
             form.Show();
-            ListView list = Field<ListView>(form, "listView_Equipment");
-            for (int i = 0; i < 100 && list.Items.Count == 0; i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
+            ImagequalityEditTests.WaitFor(() => Field<ListView>(form, "listView_Equipment").Items.Count > 0);
             return form;
         }
 
@@ -178,12 +173,7 @@ namespace Embedded.Tests.Parts
                     d.Close();
                 });
                 Nova.LCT.Ncp.Manager.DataFromScannerForNcp card = new Nova.LCT.Ncp.Manager.DataFromScannerForNcp(Field<ILCTServerBaseProxy>(form, "_proxy"), "COM3");
-                byte[] gamma = null;
-                for (int i = 0; i < 50 && (gamma == null || gamma[0] != 28); i++)
-                {
-                    gamma = card.ReadData((uint)Nova.Equipment.Protocol.AddressMapping.ScannerGammaValueAddr, 1);
-                }
-                Assert.Equal(28, gamma[0]);
+                Assert.True(ImagequalityEditTests.WaitFor(() => card.ReadData((uint)Nova.Equipment.Protocol.AddressMapping.ScannerGammaValueAddr, 1)[0] == 28));
             }
         }
 

@@ -65,7 +65,10 @@ namespace Embedded.Tests.Parts
             get { return Get<TextBox>("txtRecv").Text; }
         }
 
-        private static bool WaitFor(Func<bool> condition)
+        /// <summary>
+        /// Runs the UI's messages until the condition holds; false after 5 s.
+        /// </summary>
+        internal static bool WaitFor(Func<bool> condition)
         {
             Stopwatch watch = Stopwatch.StartNew();
             while (!condition())
