@@ -153,12 +153,20 @@ namespace AutoUpgrade.ViewModel
                         NoNewVesionVisible = Visibility.Visible;
                         return;
                     }
-                    FTPHelper.Instance.Download(SotfFTPUrl + "/" + "Bin" + "/SoftFileList.xml", out MemoryStream stream);
+                    if (!FTPHelper.Instance.Download(SotfFTPUrl + "/" + "Bin" + "/SoftFileList.xml", out MemoryStream stream))
+                    {
+                        NoNetVersionVisible = Visibility.Visible;
+                        return;
+                    }
                     byte[] dats = null;
                     bool resu = DataFileKeyCodec.DecryptData(stream.ToArray(), ref dats);
                     stream.Close();
                     packages = new List<PackageFileInfo>();
-                    XmlHelper.DeSerializeData(dats, ref packages);
+                    if (!resu || !XmlHelper.DeSerializeData(dats, ref packages))
+                    {
+                        NoNewVesionVisible = Visibility.Visible;
+                        return;
+                    }
                     var appRootDir = Directory.GetParent(AppDomain.CurrentDomain.BaseDirectory).Parent.FullName;
                     softDir = appRootDir;
                     SystemLogger.WriteLog("Running Directory:" + appRootDir);
@@ -195,9 +203,10 @@ namespace AutoUpgrade.ViewModel
                     }
 
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                    NoNewVesionVisible = Visibility.Visible;
+                    SystemLogger.WriteLog(ex.Message);
+                    NoNetVersionVisible = Visibility.Visible;
                 }
                 finally
                 {
@@ -651,6 +660,10 @@ namespace AutoUpgrade.ViewModel
                         {
                             Directory.CreateDirectory(rootTarget);
                         }
+                    }
+                    else
+                    {
+                        rootTarget = downloadDir;
                     }
                     string file = Path.Combine(rootTarget, packageFile.FileName);
                     if (!IsPathInside(downloadDir, file))

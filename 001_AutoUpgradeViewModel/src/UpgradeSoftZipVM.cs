@@ -187,10 +187,10 @@ namespace AutoUpgrade.ViewModel
             if (flag == true)
             {
                 string fileName = openFile.FileName;
-                DetectingLoaclDiffence(fileName);
-                // The waiting panel is set after the task is started. A fast task could already
-                // have shown its result panel, and this line would then hide it.
+                // The waiting panel is set before the task starts, so the task's result panel
+                // replaces it.
                 WatingVisible = Visibility.Visible;
+                DetectingLoaclDiffence(fileName);
             }
 
         }
@@ -270,7 +270,12 @@ namespace AutoUpgrade.ViewModel
                     this.SameWithLocalVisible = Visibility.Visible;
                 }
 
-            });
+            }).ContinueWith(t =>
+            {
+                // An unreadable package or a missing setting shows the error panel.
+                SystemLogger.WriteLog(t.Exception.InnerException.Message);
+                ErrorInfoVisible = Visibility.Visible;
+            }, SysTasks.TaskContinuationOptions.OnlyOnFaulted);
         }
 
         public ICommand UpgradeCmd
@@ -347,11 +352,11 @@ namespace AutoUpgrade.ViewModel
                         SystemLogger.WriteLog(new string[] { ex.Message });
                         continue;
                     }
-                    // Progress after each replaced file counts backed-up files plus written files,
-                    // with one extra step added. With 90 local files and 10 changed files (total
-                    // 100), the first write gives (91 + 1) * 100 / 100 = 92. A file that is
-                    // skipped or throws does not advance the index.
-                    this.CurFileIndex = (++index + 1)*100.0 / totalCount;
+                    // Progress after each replaced file counts backed-up files plus written files.
+                    // With 90 local files and 10 changed files (total 100), the first write gives
+                    // 91 * 100 / 100 = 91. A file that is skipped or throws does not advance the
+                    // index.
+                    this.CurFileIndex = (++index)*100.0 / totalCount;
                     CommonMethod.Delay(20, 10);
                 }
                 // The program is restarted from the install directory, and then the updater exits.

@@ -714,6 +714,7 @@ namespace PelriVia
                 locker.Set(); //发送失败直接撤销后续流程
             }
             locker.WaitOne();
+            locker.Dispose();
             return bRes;
 
         }

@@ -151,9 +151,8 @@ namespace GrayScaleInfo
 
         public override int GetHashCode()
         {
-            // Uses the object hash rather than the fields Equals compares, so two equal instances
-            // can hash differently.
-            return base.GetHashCode();
+            // Hashes the fields Equals compares, so equal instances hash alike.
+            return (((int)this.ConfigChipType * 397) ^ this.SeleteGrayBit) * 397 ^ this.PartNumPerRef;
         }
     }
 }

@@ -645,12 +645,18 @@ namespace Nova.Lct.DataManager
                     PixelRows = Int64.Parse(myReader["PixelRows"].ToString());
                     DBType = (AccessDatabaseType)Enum.Parse(typeof(AccessDatabaseType), myReader["DBType"].ToString());
                 }
-                myReader.Close();
-                myReader.Dispose();
             }
             catch (Exception)
             {
                 return DBOperationType.DB_OPERATION_FAILED;
+            }
+            finally
+            {
+                if (myReader != null)
+                {
+                    myReader.Close();
+                    myReader.Dispose();
+                }
             }
 
             return DBOperationType.DB_OPERATION_SUCCEED;
@@ -890,6 +896,8 @@ namespace Nova.Lct.DataManager
                 myReader = (DbDataReader)DbHelperFactory.GetDb(DbType.SQLite).ExecuteReader(sqlConnstring, CommandType.Text, cmdText);
                 if (!myReader.HasRows)
                 {
+                    myReader.Close();
+                    myReader.Dispose();
                     return CabinetDBOperateResType.CABINET_CONNECTDB_FAIL;
                 }
                 while (myReader.Read())
@@ -944,18 +952,24 @@ namespace Nova.Lct.DataManager
             // Reads every completed cabinet. Any exception here reaches the caller, since there is
             // no catch.
             DbDataReader myReader = (DbDataReader)DbHelperFactory.GetDb(DbType.SQLite).ExecuteReader(sqlConnstring, CommandType.Text, cmdText);
-            while (myReader.Read())
+            try
             {
-                CainetCorrectInfo cabinetTemp = new CainetCorrectInfo();
-                cabinetTemp.CabinetName = myReader["cabinetname"].ToString().Trim();
-                cabinetTemp.Cols = int.Parse(myReader["cabinetpixcols"].ToString());
-                cabinetTemp.Rows = int.Parse(myReader["cabinetpixrows"].ToString());
-                cabinetNameList.Add(cabinetTemp);
+                while (myReader.Read())
+                {
+                    CainetCorrectInfo cabinetTemp = new CainetCorrectInfo();
+                    cabinetTemp.CabinetName = myReader["cabinetname"].ToString().Trim();
+                    cabinetTemp.Cols = int.Parse(myReader["cabinetpixcols"].ToString());
+                    cabinetTemp.Rows = int.Parse(myReader["cabinetpixrows"].ToString());
+                    cabinetNameList.Add(cabinetTemp);
+                }
             }
-            if (myReader != null)
+            finally
             {
-                myReader.Close();
-                myReader.Dispose();
+                if (myReader != null)
+                {
+                    myReader.Close();
+                    myReader.Dispose();
+                }
             }
 
             return CabinetDBOperateResType.CABINET_SUCCESS;

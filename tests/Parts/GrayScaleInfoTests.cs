@@ -17,6 +17,7 @@ namespace Embedded.Tests.Parts
 
             Assert.True(source.CopyTo(target));
             Assert.Equal(source, target);
+            Assert.Single(new HashSet<GrayScaleInfoBase> { source, target });
             Assert.NotSame(source.GrayBitInfoList[0], target.GrayBitInfoList[0]);
             Assert.Equal(3, target.GrayBitInfoList[0].OeWidthValue);
             Assert.False(source.CopyTo(null));
