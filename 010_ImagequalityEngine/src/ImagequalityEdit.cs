@@ -414,11 +414,11 @@ namespace ImagequalityEngine
                                                                     null,
                                                                     callback);
                 _serverProxy.SendRequestWriteData(request);
-                // A timeout is only logged and the loop moves on to the next port. The returned
-                // bRest then reflects the last port that answered, or false if none did.
+                // A port that gives no reply in 2000 ms fails the setting, as a failure reply does.
                 if (!waitForMoudelInfo.WaitOne(2000, false))
                 {
                     SystemLogCtrl.Error(String.Format("#sll >> ImagequlityEngineFunction >>SetScannerRGBColor >> 设置精细灰度使能开关状态超时！"));
+                    return false;
                 }
 
 
@@ -483,11 +483,11 @@ namespace ImagequalityEngine
                                                                     null,
                                                                     callback);
                 _serverProxy.SendRequestWriteData(request);
-                // A timeout is only logged and does not stop the loop. An explicit failure reply
-                // returns false at once.
+                // A timeout or an explicit failure reply returns false at once.
                 if (!waitForMoudelInfo.WaitOne(2000, false))
                 {
                     SystemLogCtrl.Error(String.Format("#sll >> ImagequlityEngineFunction >>SetScannerRGBColor >> 设置自测试模式超时！"));
+                    return false;
                 }
                 else if (!bRest)
                 {
@@ -550,6 +550,7 @@ namespace ImagequalityEngine
                 if (!waitForMoudelInfo.WaitOne(2000, false))
                 {
                     SystemLogCtrl.Error(String.Format("#sll >> ImagequlityEngineFunction >>SetScannerRGBColor >> 自测试画面RGB超时！"));
+                    return false;
                 }
                 else if (!bRest)
                 {
@@ -750,24 +751,24 @@ namespace ImagequalityEngine
                 _LastGrayColor = color;
             }
             // Channel index 0 is red, 1 is green and 2 is blue, matching the clears above.
+            bool re = true;
             if (color == Color.Red)
             {
                 Color[] arrColor = new Color[] { Color.Green, Color.Blue };
-                // The result of this write is not checked, so the method returns true even if the
-                // channel write fails.
-                SetGrayScaleState(0, bytes, true);
+                // The channel write's result is the method's result.
+                re = SetGrayScaleState(0, bytes, true);
             }
             else if (color == Color.Green)
             {
                 Color[] arrColor = new Color[] { Color.Red, Color.Blue };
-                SetGrayScaleState(1, bytes, true);
+                re = SetGrayScaleState(1, bytes, true);
             }
             else if (color == Color.Blue)
             {
                 Color[] arrColor = new Color[] { Color.Red, Color.Green };
-                SetGrayScaleState(2, bytes, true);
+                re = SetGrayScaleState(2, bytes, true);
             }
-            return true;
+            return re;
         }
 
 

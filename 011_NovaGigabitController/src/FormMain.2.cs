@@ -754,7 +754,7 @@ namespace Nova.GigabitController
                                  "连屏",
                                  "同步",
                                  equip.FirstSenderSN,
-                                 Enum.GetName(typeof(NSCardType), equip.ModuleID),
+                                 Enum.GetName(typeof(NSCardType), CustomTransform.ModelIdToNSCarType((int)equip.ModuleID)),
                                  equip.FirstSenderSN,
                                  equip.ModuleID,
                                  "LCT",

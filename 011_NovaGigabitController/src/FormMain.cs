@@ -107,9 +107,8 @@ namespace Nova.GigabitController
             _senderProp = frmConfig.SenderProp;
             _readFromScannerForNcp = new Nova.LCT.Ncp.Manager.DataFromScannerForNcp(_proxy, _selectedPortName);
             #region 屏线状态
-            // The stopwatch is started without a reset, so the logged milliseconds add up across
-            // calls and across the later CreateScreenConfigDialog timing.
-            stopwatch.Start();
+            // The stopwatch is restarted, so each logged time is that step's alone.
+            stopwatch.Restart();
             _curScanBdState = _readFromScannerForNcp.GetScanBdState(_selectedPortName);
             stopwatch.Stop();
             SystemLogCtrl.Info(string.Format("FormMain>>_readFromScannerForNcp.GetScanBdState>>{0}", stopwatch.ElapsedMilliseconds));
@@ -159,7 +158,7 @@ namespace Nova.GigabitController
                 //初始化设置界面对象
 			   if (_ledScreenConfig == null)
 				{
-                    stopwatch.Start();
+                    stopwatch.Restart();
 					CreateScreenConfigDialog(frmConfig.LEDDisplayInfo, frmConfig.SelectedPortName, frmConfig.SenderReduInfoList, false);
                     stopwatch.Stop();
                     SystemLogCtrl.Info(string.Format("FormMain>>CreateScreenConfigDialog>>{0}", stopwatch.ElapsedMilliseconds));

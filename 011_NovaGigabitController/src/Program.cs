@@ -99,14 +99,21 @@ namespace Nova.GigabitController
                 Process process = RunningInstance(current);
                 // Not elevated and no other copy running: start a new copy through the "runas"
                 // verb, which asks Windows for administrator rights, then leave so that only the
-                // elevated copy stays. If the prompt is refused, Process.Start throws.
+                // elevated copy stays. If the prompt is refused, Process.Start throws and this copy
+                // just leaves.
                 if (process == null)
                 {
-                    Process.Start(new ProcessStartInfo()
+                    try
                     {
-                        FileName = Application.ExecutablePath,
-                        Verb = "runas"
-                    });
+                        Process.Start(new ProcessStartInfo()
+                        {
+                            FileName = Application.ExecutablePath,
+                            Verb = "runas"
+                        });
+                    }
+                    catch (System.ComponentModel.Win32Exception)
+                    {
+                    }
                     Application.Exit();
                     return;
                 }
@@ -150,7 +157,7 @@ namespace Nova.GigabitController
                     SystemLogCtrl.Info("LW---找到进程名相同但不是本进程的ID:" + process.Id);
                     //确保例程从EXE文件运行
                     if (Assembly.GetExecutingAssembly().Location.Replace("/", "\\") ==
-                    current.MainModule.FileName)
+                    process.MainModule.FileName)
                     {
                         SystemLogCtrl.Info("LW---找到同一文件启动进程的ID:" + process.Id);
                         //返回another instance.

@@ -58,7 +58,9 @@ namespace BRARARIO.ControllerNetworkLayer
             {
                 // Thread.Abort can raise ThreadAbortException in the middle of a manager update,
                 // leaving lists partly rebuilt. The next StartService rebuilds them from scratch.
+                // Join waits until the abort, deferred during a native call, has ended the worker.
                 _deviceInfoThread.Abort();
+                _deviceInfoThread.Join();
                 _deviceInfoThread = null;
             }
         }

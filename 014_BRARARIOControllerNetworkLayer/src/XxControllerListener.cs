@@ -100,7 +100,20 @@ namespace BRARARIO.ControllerNetworkLayer
                         // A null proxy makes the connection go straight to the controller.
                         _webSocket.Options.Proxy = null;
                         var noneCancelToken = CancellationToken.None;
-                        await _webSocket.ConnectAsync(serverUri, noneCancelToken);
+                        // Connecting from here on keeps a second start from opening another socket
+                        // while this one connects.
+                        ConnectionState = XxControllerConnectionState.Connecting;
+                        try
+                        {
+                            await _webSocket.ConnectAsync(serverUri, noneCancelToken);
+                        }
+                        catch
+                        {
+                            // A failed connect leaves no socket open and lets the next start try.
+                            _webSocket.Dispose();
+                            ConnectionState = XxControllerConnectionState.Disconnected;
+                            throw;
+                        }
 
                         await GetMessageAsync(_webSocket, serverUri, noneCancelToken);
                     }
@@ -140,12 +153,14 @@ namespace BRARARIO.ControllerNetworkLayer
                     // 构建消息
                     StringBuilder message = new StringBuilder();
                     WebSocketReceiveResult result;
+                    Decoder decoder = Encoding.UTF8.GetDecoder();
                     do
                     {
                         result = await webSocket.ReceiveAsync(new ArraySegment<byte>(buffer), cancellationToken);
-                        // Decoding each chunk on its own can split a multi-byte UTF-8 character
-                        // that falls across a chunk boundary.
-                        var messageChunk = Encoding.UTF8.GetString(buffer, 0, result.Count);
+                        // The decoder keeps a multi-byte UTF-8 character that falls across a chunk
+                        // boundary until its last byte arrives.
+                        var messageChunk = new char[decoder.GetCharCount(buffer, 0, result.Count)];
+                        decoder.GetChars(buffer, 0, result.Count, messageChunk, 0);
                         message.Append(messageChunk);
                     } while (!result.EndOfMessage);
 
@@ -155,8 +170,16 @@ namespace BRARARIO.ControllerNetworkLayer
                     {
                         Console.WriteLine("Received: " + json);
                         //处理json
-                        JObject jsonValue = JObject.Parse(json);
-                        EventTriggers(jsonValue);
+                        try
+                        {
+                            JObject jsonValue = JObject.Parse(json);
+                            EventTriggers(jsonValue);
+                        }
+                        catch (Exception ex)
+                        {
+                            // A message that cannot be read is skipped; the connection stays.
+                            LogHelper.WriteLog("XxControllerListener.GetMessageAsync", ex.Message, ErrLevel.Error);
+                        }
                     }
                 }
             }
@@ -198,7 +221,6 @@ namespace BRARARIO.ControllerNetworkLayer
             {
                 //清理掉websocket的实例
                 await webSocket?.CloseAsync(WebSocketCloseStatus.NormalClosure, "Closing", CancellationToken.None);
-                webSocket?.Dispose();
             }
             catch (Exception ex)
             {
@@ -206,6 +228,7 @@ namespace BRARARIO.ControllerNetworkLayer
                 // closed.
                 var _ = ex;
             }
+            webSocket?.Dispose();
 
             ConnectionState = XxControllerConnectionState.Disconnected;
             // Only an unplanned disconnect raises the sender-card offline notice.
@@ -223,19 +246,24 @@ namespace BRARARIO.ControllerNetworkLayer
         {
             if (_webSocket == null) return;
 
-            Task.Factory.StartNew(() =>
+            Task.Factory.StartNew(async () =>
             {
                 try
                 {
                     // Sets the flag before closing, so GetMessageAsync treats the end of the
                     // receive loop as forced rather than offline.
                     _toClose = true;
-                    _webSocket?.CloseAsync(WebSocketCloseStatus.NormalClosure, "Force Disconnect",
+                    await _webSocket?.CloseAsync(WebSocketCloseStatus.NormalClosure, "Force Disconnect",
                         CancellationToken.None);
                 }
                 catch (Exception)
                 {
-                    //ignore
+                    // The close failed and the socket stays open, so a later drop is reported
+                    // as offline again.
+                    if (_webSocket?.State == WebSocketState.Open)
+                    {
+                        _toClose = false;
+                    }
                 }
             });
         }
@@ -366,11 +394,10 @@ namespace BRARARIO.ControllerNetworkLayer
 
             //针对MARS设备，此时指的是实时输出的帧率列表，取其中的currentFrameRate做为实时帧率进行展示, 其他目前暂未支持/见OLD_MarsEquipManager
             var currentFrameRateKey = "currentFrameRate";
-            // The check is case-insensitive and by substring, but the lookup needs the exact key.
-            // If only a variant matches, Value is null and double.Parse throws.
+            // The check and the lookup are both case-insensitive and by substring.
             if (list.Count > 0 && list.Exists(r => r.Key.ToLower().Contains(currentFrameRateKey.ToLower())))
             {
-                var frameRateStr = list.Find(r => r.Key == currentFrameRateKey).Value;
+                var frameRateStr = list.Find(r => r.Key.ToLower().Contains(currentFrameRateKey.ToLower())).Value;
                 UpdateFrameRate(double.Parse(frameRateStr));
             }
         }
@@ -381,8 +408,9 @@ namespace BRARARIO.ControllerNetworkLayer
         /// </summary>
         private static void GetJsonKeyValue(string json, ref List<KeyValuePair<string, string>> strList)
         {
-            //去掉最外面的层级（并且是数组类型）
-            var jArray = (JArray)JsonConvert.DeserializeObject(json);
+            //去掉最外面的层级（并且是数组类型）; a nested object is taken as an array of that one object
+            var jToken = (JToken)JsonConvert.DeserializeObject(json);
+            var jArray = jToken as JArray ?? new JArray(jToken);
 
             //遍历去掉的这个key里面的item对象信息
             foreach (var item in jArray)

@@ -132,18 +132,22 @@ namespace Embedded.Tests.Parts
         }
 
         [Fact]
-        public void OtherDeviceKeysAndLinksWithoutLossOrSelectedPortSendNothing()
+        public void OtherDeviceKeysLinksWithoutLossOrSelectedPortAndUnreadableEventsSendNothing()
         {
             XxControllerListener listener = Connect();
             Push("{\"eventType\":\"currentFrameRateChange\",\"eventData\":{\"currentFrameRateList\":[{\"currentFrameRate\":30}]}}", "10.1.2.3:19000");
             Push("{\"eventType\":\"currentFrameRateChange\",\"eventData\":{\"currentFrameRateList\":[{\"currentFrameRate\":30}]}}", "no-separator");
             Push("{\"eventType\":\"outputPortLinkChange\",\"eventData\":{\"portLinkState\":[{\"port\":\"1\",\"linkState\":true}]}}");
             Push("{\"eventType\":\"outputPortLinkChange\",\"eventData\":{\"portLinkState\":[{\"port\":\"7\",\"linkState\":false}]}}");
+            Push("{\"eventType\":\"currentFrameRateChange\",\"eventData\":{\"currentFrameRateList\":[{\"currentFrameRate\":\"n/a\"}]}}");
             // Events are handled in order: the next one arriving first shows the ones above sent nothing.
             Push("{\"eventType\":\"currentFrameRateChange\",\"eventData\":{\"currentFrameRateList\":[{\"currentFrameRate\":25}]}}", "127.0.0.1:5");
             double frameRate;
             Assert.True(_frameRates.TryTake(out frameRate, TimeSpan.FromSeconds(10)));
             Assert.Equal(25, frameRate);
+            Push("{\"eventType\":\"currentFrameRateChange\",\"eventData\":{\"currentFrameRateList\":[{\"output\":{\"currentFrameRate\":24}}]}}");
+            Assert.True(_frameRates.TryTake(out frameRate, TimeSpan.FromSeconds(10)));
+            Assert.Equal(24, frameRate);
             Assert.Empty(_linkStates);
             Assert.Equal(XxControllerConnectionState.Connecting, XxControllerListener.ConnectionState);
             Disconnect(listener.ForceDisconnect);

@@ -251,6 +251,24 @@ namespace Embedded.Tests.Parts
             value.Value = 600;
             Click("btnGrayScale");
             Assert.Equal(new byte[] { 7, 0, 0x58, 0x02, 0, 0 }, Read(0, AddressMapping.ScannerTestGrayAddr, 6));
+
+            // A failed channel write is reported.
+            _proxy.Terminate();
+            Click("btnGrayScale");
+            Assert.EndsWith("设置失败" + Environment.NewLine, Messages);
+        }
+
+        [Theory]
+        [InlineData("btnSetGrayCoefficientEN")]
+        [InlineData("btnSetSelfTestMode")]
+        [InlineData("btnSetScannerRGBColor")]
+        public void ALaterPortWithoutAReplyFailsTheSetting(string button)
+        {
+            Open(0, 1);
+            // Port 0's request is taken; the controller is gone before port 1's.
+            _proxy.BroadcastBeginRequestEvent += (sender, e) => _proxy.Terminate();
+            Click(button);
+            Assert.EndsWith("设置失败" + Environment.NewLine, Messages);
         }
 
         [Fact]
