@@ -896,8 +896,6 @@ namespace Nova.Lct.DataManager
                 myReader = (DbDataReader)DbHelperFactory.GetDb(DbType.SQLite).ExecuteReader(sqlConnstring, CommandType.Text, cmdText);
                 if (!myReader.HasRows)
                 {
-                    myReader.Close();
-                    myReader.Dispose();
                     return CabinetDBOperateResType.CABINET_CONNECTDB_FAIL;
                 }
                 while (myReader.Read())
@@ -929,17 +927,18 @@ namespace Nova.Lct.DataManager
                         }
                     }
                 }
-                myReader.Close();
-                myReader.Dispose();
             }
             catch
+            {
+                return CabinetDBOperateResType.CABINET_CONNECTDB_FAIL;
+            }
+            finally
             {
                 if (myReader != null)
                 {
                     myReader.Close();
                     myReader.Dispose();
                 }
-                return CabinetDBOperateResType.CABINET_CONNECTDB_FAIL;
             }
 
             return CabinetDBOperateResType.CABINET_SUCCESS;
