@@ -71,8 +71,7 @@ namespace BRARARIO.ControllerNetworkLayer
                     };
                     // Connects only from Disconnected, Disconnecting or Unknown. Connecting or any
                     // other state leaves the current socket in place.
-                    var inState = reconnectStates.Contains(ConnectionState);
-                    if (inState)
+                    if (reconnectStates.Contains(ConnectionState))
                     {
                         // logic for handling each of the states
                         int loopCounting = 0;
@@ -222,11 +221,10 @@ namespace BRARARIO.ControllerNetworkLayer
                 //清理掉websocket的实例
                 await webSocket?.CloseAsync(WebSocketCloseStatus.NormalClosure, "Closing", CancellationToken.None);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // Errors while closing are ignored, because the socket may already be aborted or
                 // closed.
-                var _ = ex;
             }
             webSocket?.Dispose();
 
@@ -425,8 +423,7 @@ namespace BRARARIO.ControllerNetworkLayer
                     }
                     else
                     {
-                        var set = new KeyValuePair<string, string>(kv.Key, kv.Value.ToString());
-                        strList.Add(set);
+                        strList.Add(new KeyValuePair<string, string>(kv.Key, kv.Value.ToString()));
                     }
                 }
             }
