@@ -13,11 +13,11 @@ using DbType = Lx.CSharp.Common.Other.Enum.DbType;
 namespace Embedded.Tests.Parts
 {
     /// <summary>
-    /// Part 005 on SQLite files built in a temp folder from tests/Data/005/schema.sql.
+    /// CorrectionDataManagerApiLayer on SQLite files built in a temp folder from tests/Data/CorrectionDatabase/schema.sql.
     /// </summary>
     public class CorrectionDataManagerTests : IDisposable
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "i6-" + Guid.NewGuid().ToString("N"));
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "CorrectionDatabase-" + Guid.NewGuid().ToString("N"));
 
         public CorrectionDataManagerTests()
         {
@@ -32,7 +32,7 @@ namespace Embedded.Tests.Parts
         private string CreateDb(string extraSql = "")
         {
             string path = Path.Combine(_folder, Guid.NewGuid().ToString("N") + ".db");
-            string sql = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "005", "schema.sql"));
+            string sql = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "CorrectionDatabase", "schema.sql"));
             using (SqliteConnection connection = new SqliteConnection("Data Source=" + path))
             {
                 connection.Open();

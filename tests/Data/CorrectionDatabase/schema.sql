@@ -1,4 +1,4 @@
--- A small cabinet calibration database with the tables and columns part 005 reads.
+-- A small cabinet calibration database with the tables and columns CorrectionDataManagerApiLayer reads.
 CREATE TABLE ScreenInfo (Description TEXT, PixelCols INTEGER, PixelRows INTEGER, DBType TEXT, IsFull TEXT);
 INSERT INTO ScreenInfo VALUES ('Test screen', 32, 16, 'SMART', NULL);
 CREATE TABLE CabinetCatalog (CabinetName TEXT, IsCorrectCompleted TEXT, CoefFinishedRatio REAL, CabinetPixCols INTEGER, CabinetPixRows INTEGER, CorrectTime DATETIME, SoftwareVer TEXT);
