@@ -1,7 +1,7 @@
 namespace Nova.Lct.Framework.Common.Log
 {
     /// <summary>
-    /// The program's error log: hands on to part 008's daily log (Log/yyyyMMdd.log beside the program).
+    /// The program's error log: hands on to Gamma.Log.Log's daily log (Log/yyyyMMdd.log beside the program).
     /// </summary>
     public static class Log
     {
