@@ -31,7 +31,7 @@ namespace Nova.Lct.DataManager
                 //sqlLite数据库处理
                 string cmdText = "select CabinetName from CabinetCatalog where IsCorrectCompleted = 'true'";
                 string sqlConnstring = string.Format("Data Source = {0};Version = 3;Password = {1}", filePath, dataBasePassWord);
-                myReader = (DbDataReader)DbHelperFactory.GetDb(DbType.SQLite).ExecuteReader(sqlConnstring, CommandType.Text, cmdText);
+                myReader = DbHelperFactory.GetDb(DbType.SQLite).ExecuteReader(sqlConnstring, CommandType.Text, cmdText);
 
                 // A catalog with no completed cabinets gives null, the same as an error. An empty
                 // list is never returned.
@@ -98,7 +98,7 @@ namespace Nova.Lct.DataManager
                 //sqlLite数据库处理
                 string cmdText = "select * from CabinetCatalog where CabinetName = '" + CabinetName.Replace("'", "''") + "'";
                 string sqlConnstring = string.Format("Data Source = {0};Version = 3;Password = {1}", filePath, dataBasePassWord);
-                myReader = (DbDataReader)DbHelperFactory.GetDb(DbType.SQLite).ExecuteReader(sqlConnstring, CommandType.Text, cmdText);
+                myReader = DbHelperFactory.GetDb(DbType.SQLite).ExecuteReader(sqlConnstring, CommandType.Text, cmdText);
                 // When several rows match, the last one wins. When none match, the method still
                 // returns CABINET_SUCCESS with the default values set above.
                 while (myReader.Read())
@@ -169,7 +169,7 @@ namespace Nova.Lct.DataManager
             string sqlConnstring = string.Format("Data Source = {0};Version = 3;Password = {1}", filePath, dataBasePassWord);
 
             //sqlLite中读取数据库定标信息
-            DataTable dtInfo = (DataTable)DbHelperFactory.GetDb(DbType.SQLite).GetDataTable(sqlConnstring, cmdText);
+            DataTable dtInfo = DbHelperFactory.GetDb(DbType.SQLite).GetDataTable(sqlConnstring, cmdText);
             if (dtInfo.Rows.Count > 0)
             {
                 for (int i = 0; i < dtInfo.Rows.Count; i++)
@@ -371,7 +371,7 @@ namespace Nova.Lct.DataManager
                     + " and CabinetName = '" + cabinetName.Replace("'", "''") + "'";
                 string sqlConnstring = string.Format("Data Source = {0};Version = 3;Password = {1}", filePath, dataBasePassWord);
 
-                myReader = (DbDataReader)DbHelperFactory.GetDb(DbType.SQLite).ExecuteReader(sqlConnstring, CommandType.Text, cmdText);
+                myReader = DbHelperFactory.GetDb(DbType.SQLite).ExecuteReader(sqlConnstring, CommandType.Text, cmdText);
 
                 if (!myReader.HasRows)
                 {
@@ -632,7 +632,7 @@ namespace Nova.Lct.DataManager
             {
                 string cmdText = "select * from ScreenInfo";
                 string sqlConnstring = string.Format("Data Source = {0};Version = 3;Password = {1}", DatabasePath, Password);
-                myReader = (DbDataReader)DbHelperFactory.GetDb(DbType.SQLite).ExecuteReader(sqlConnstring, CommandType.Text, cmdText);
+                myReader = DbHelperFactory.GetDb(DbType.SQLite).ExecuteReader(sqlConnstring, CommandType.Text, cmdText);
                 if (!myReader.HasRows)
                 {
                     return DBOperationType.DB_OPERATION_FAILED;
@@ -893,7 +893,7 @@ namespace Nova.Lct.DataManager
             {
                 string cmdText = "select * from ScreenInfo";
                 string sqlConnstring = string.Format("Data Source = {0};Version = 3;Password = {1}", DatabasePath, Password);
-                myReader = (DbDataReader)DbHelperFactory.GetDb(DbType.SQLite).ExecuteReader(sqlConnstring, CommandType.Text, cmdText);
+                myReader = DbHelperFactory.GetDb(DbType.SQLite).ExecuteReader(sqlConnstring, CommandType.Text, cmdText);
                 if (!myReader.HasRows)
                 {
                     return CabinetDBOperateResType.CABINET_CONNECTDB_FAIL;
@@ -950,7 +950,7 @@ namespace Nova.Lct.DataManager
             string cmdText = "select * from cabinetcatalog where IsCorrectCompleted='true'";
             // Reads every completed cabinet. Any exception here reaches the caller, since there is
             // no catch.
-            DbDataReader myReader = (DbDataReader)DbHelperFactory.GetDb(DbType.SQLite).ExecuteReader(sqlConnstring, CommandType.Text, cmdText);
+            DbDataReader myReader = DbHelperFactory.GetDb(DbType.SQLite).ExecuteReader(sqlConnstring, CommandType.Text, cmdText);
             try
             {
                 while (myReader.Read())
@@ -996,7 +996,7 @@ namespace Nova.Lct.DataManager
 
             try
             {
-                myReader = (DbDataReader)DbHelperFactory.GetDb(DbType.SQLite).ExecuteReader(sqlConnstring, CommandType.Text, cmdText);
+                myReader = DbHelperFactory.GetDb(DbType.SQLite).ExecuteReader(sqlConnstring, CommandType.Text, cmdText);
                 int cabMeasCount = 0;
                 // The first three rows fill red, green and blue in the order they are read. Later
                 // rows are only counted, so 4 rows still fill all three colours but return
@@ -1098,7 +1098,7 @@ namespace Nova.Lct.DataManager
             {
                 //sqlLite数据库处理
                 string cmdText = "select CabinetName from CabinetCatalog where IsCorrectCompleted = 'true'";
-                myReader = (DbDataReader)DbHelperFactory.GetDb(DbType.SQLite).ExecuteReader(sqlConnstring, CommandType.Text, cmdText);
+                myReader = DbHelperFactory.GetDb(DbType.SQLite).ExecuteReader(sqlConnstring, CommandType.Text, cmdText);
 
 
                 // No completed cabinets is reported as CABINET_CONNECTDB_FAIL. The list stays
