@@ -555,15 +555,15 @@ namespace Nova.Lct.DataManager
         public static DBOperationType LoadDatabase(DbType dbType, string DatabasePath, string Password,
                     out string Description, out Int64 PixelCols, out Int64 PixelRows, out AccessDatabaseType DBType)
         {
-            DBOperationType us;
+            DBOperationType result;
             // Any type other than ACCESS is opened as SQLite.
             if (dbType == DbType.ACCESS)
-                us = LoadDatabaseCheck_Access(DatabasePath, Password, out Description, out PixelCols, out PixelRows, out DBType);
+                result = LoadDatabaseCheck_Access(DatabasePath, Password, out Description, out PixelCols, out PixelRows, out DBType);
             else
-                us = LoadDatabaseCheck_SqlLite(DatabasePath, Password, out Description, out PixelCols, out PixelRows, out DBType);
+                result = LoadDatabaseCheck_SqlLite(DatabasePath, Password, out Description, out PixelCols, out PixelRows, out DBType);
 
-            if (us != DBOperationType.DB_OPERATION_SUCCEED)
-                return us;
+            if (result != DBOperationType.DB_OPERATION_SUCCEED)
+                return result;
 
             return DBOperationType.DB_OPERATION_SUCCEED;
         }
