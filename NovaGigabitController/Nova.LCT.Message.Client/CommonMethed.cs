@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
-using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
 
@@ -63,8 +62,6 @@ namespace Nova.LCT.Message.Client
                 T result;
                 result = default(T);
 
-                StringBuilder sb = new StringBuilder();
-                sb.Append(str);
                 XmlSerializer serializer = new XmlSerializer(typeof(T));//创建序列化对象
 
                 XmlReaderSettings settings = new XmlReaderSettings();
@@ -73,7 +70,7 @@ namespace Nova.LCT.Message.Client
                 settings.DtdProcessing = DtdProcessing.Prohibit;
                 settings.XmlResolver = null;
 
-                using (TextReader reader = new StringReader(sb.ToString()))
+                using (TextReader reader = new StringReader(str))
                 using (XmlReader xmlReader = XmlReader.Create(reader, settings))
                 {
                     result = (T)serializer.Deserialize(xmlReader);//把XML字符串反序列化为对应的类
