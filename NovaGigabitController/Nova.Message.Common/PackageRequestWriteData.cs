@@ -4,7 +4,7 @@ namespace Nova.Message.Common
 {
     /// <summary>
     /// Writes data at a register address of the target. Callers pass 0xFE as deviceAddr and 1, 0
-    /// and false as arg4, arg9 and arg12; nothing reads those or the timeout yet.
+    /// and false as arg4, arg9 and arg12; nothing reads those or the timeout.
     /// </summary>
     public class PackageRequestWriteData : PackageRequest
     {

@@ -1,7 +1,7 @@
 namespace Nova.Message.Common
 {
     /// <summary>
-    /// Request for a memory write; the files use it only as a parameter type.
+    /// Request for a memory write; ILCTServerBaseProxy takes it only as a parameter.
     /// </summary>
     public class PackageRequestWriteMemData
     {

@@ -1,7 +1,7 @@
 namespace Nova.Message.Common
 {
     /// <summary>
-    /// Request for the start or end of a continuous (special package) session; the files use it only as a parameter type.
+    /// Request for the start or end of a continuous (special package) session; ILCTServerBaseProxy takes it only as a parameter.
     /// </summary>
     public class SpecialPackageRequest
     {
