@@ -58,8 +58,7 @@ namespace Gamma.Log
                 // runs at most once per new file rather than on every write.
                 ClearLogFiles(m_logFileDir, C_MaxLogFileCount);
 
-                FileStream fs1 = fileInfo.Create();
-                fs1.Close();
+                fileInfo.Create().Close();
             }
             // FileShare.ReadWrite lets the file be read or written by others while it is held open
             // here.
@@ -87,8 +86,7 @@ namespace Gamma.Log
             {
                 ClearLogFiles(m_logFileDir, C_MaxLogFileCount);
 
-                FileStream fs1 = fileInfo.Create();
-                fs1.Close();
+                fileInfo.Create().Close();
             }
 
             using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Write, FileShare.ReadWrite))
@@ -127,23 +125,23 @@ namespace Gamma.Log
             string[] files = Directory.GetFiles(logRootPath, "*", System.IO.SearchOption.AllDirectories);
             foreach (string file in files)
             {
-                string[] tmp = file.Split(new char[] { '\\', '/' });
-                if (tmp == null || tmp.Length < 2)
+                string[] pathParts = file.Split(new char[] { '\\', '/' });
+                if (pathParts == null || pathParts.Length < 2)
                 {
                     continue;
                 }
 
                 try
                 {
-                    int k = 0;
-                    string tmpDate = tmp.Last().Replace(".log", "");
+                    int days = 0;
+                    string tmpDate = pathParts.Last().Replace(".log", "");
                     if (tmpDate.Length == 8)
                     {
                         tmpDate = tmpDate.Substring(0, 4) + "-" + tmpDate.Substring(4, 2) + "-" + tmpDate.Substring(6, 2);
                         // Age is counted in whole days from midnight of the file's date. With
                         // saveCount 30, a file dated 30 days back is deleted.
-                        k = DateTime.Now.Subtract(DateTime.Parse(tmpDate)).Days;
-                        if (k >= saveCount)
+                        days = DateTime.Now.Subtract(DateTime.Parse(tmpDate)).Days;
+                        if (days >= saveCount)
                             DeleteFile(file);
                     }
                 }
