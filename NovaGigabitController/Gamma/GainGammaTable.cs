@@ -96,15 +96,14 @@ namespace Gamma
         /// </summary>
         public static string IntArrayToString(int[] data, int length)
         {
-            string re = null;
-            int l = 0;
+            int index = 0;
             StringBuilder builder = new StringBuilder();
             // The last element is left out of the loop and appended after it, so the output never
             // ends in a separator.
-            while (l < data.Length - 1)
+            while (index < data.Length - 1)
             {
-                builder.Append(Convert.ToString(data[l++]));
-                if (l % length == 0)
+                builder.Append(Convert.ToString(data[index++]));
+                if (index % length == 0)
                 {
                     builder.Append('\n');
                 }
@@ -114,8 +113,7 @@ namespace Gamma
                 }
             }
             builder.Append(Convert.ToString(data[data.Length - 1]));
-            re = builder.ToString();
-            return re;
+            return builder.ToString();
         }
     }
 }
