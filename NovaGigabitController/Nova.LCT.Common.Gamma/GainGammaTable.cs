@@ -1,7 +1,7 @@
 namespace Nova.LCT.Common.Gamma
 {
     /// <summary>
-    /// Builds a gamma table through part 008's GainGammaTable (the one native binding).
+    /// Builds a gamma table through Gamma.GainGammaTable (the one native binding).
     /// </summary>
     public class GainGammaTable
     {

@@ -3,7 +3,7 @@ using System.Text;
 namespace Nova.LCT.Common.Gamma
 {
     /// <summary>
-    /// The gamma library's parameters: part 008's DataConfig field for field, in the same order.
+    /// The gamma library's parameters: Gamma.DataConfig field for field, in the same order.
     /// </summary>
     public struct GammaParameter
     {

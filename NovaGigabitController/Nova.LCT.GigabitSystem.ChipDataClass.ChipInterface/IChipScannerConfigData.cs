@@ -9,7 +9,7 @@ namespace Nova.LCT.GigabitSystem.ChipDataClass.ChipInterface
     {
         /// <summary>
         /// Writes the chip's gamma table for the card to filePath and returns that path (null when
-        /// nothing was written). The two flags are passed as false by the given callers.
+        /// nothing was written). The two flags are passed as false by the callers.
         /// </summary>
         string GetGammaTableCreateFile(bool flag1, bool flag2, string filePath, ScanBoardProperty scanBoardProp);
     }
