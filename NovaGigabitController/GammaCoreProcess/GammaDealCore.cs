@@ -94,7 +94,7 @@ namespace GammaCoreProcess
             // argument is only logged and never used. Here the gammaValue argument, not
             // scanBoardProp.GammaValue, supplies the gamma in tenths.
             ChipEffectiveType chipEffect = CustomTransform.GetChipEffectiveType(scanBoardProp.StandardLedModuleProp.DriverChipType);
-            bool ret = GenerateGammaTable_Core((float)gammaValue / 10, videoSource, gammaDataDepth, grayDepth_input,
+            bool ret = GenerateGammaTable_Core(gammaValue / 10, videoSource, gammaDataDepth, grayDepth_input,
                                         lumratio, lowgray_set, scanBoardProp.MaxGammaValue, scanBoardProp.Enable22BitModel, (chipEffect == ChipEffectiveType.low),sendWay,out gammaArray);
             logger.InfoFormat("获取gamma表结束【{0}】", ret);
             return ret;
@@ -149,7 +149,7 @@ namespace GammaCoreProcess
             // gray depth is ignored. With it off, the data depth is 16 and the gray depth is the
             // UI value.
             gammaDataDepth = xbit ? 18 : 16;            //gamma的位深度：xbit+开，18比特；xbit+关，16比特
-            grayDepth_input = xbit ? 18 : (int)grayDepth;
+            grayDepth_input = xbit ? 18 : grayDepth;
         }
 
         /// <summary>
@@ -220,7 +220,7 @@ namespace GammaCoreProcess
             float gammaValue = (float)scanBoardProp.GammaValue / 10;
 
             int gammaDataDepth = scanBoardProp.Enable22BitModel ? 18 : 16;
-            int grayDepth = scanBoardProp.Enable22BitModel ? 18 : (int)scanBoardProp.GrayDepth;
+            int grayDepth = scanBoardProp.Enable22BitModel ? 18 : scanBoardProp.GrayDepth;
             bool ret;
             Nova.LCT.GigabitSystem.ChipDataClass.ChipCommonData.ChipInfoBase chipinfo = Nova.LCT.GigabitSystem.ChipMaker.ChipDataMaker.GetChipInfo(scanBoardProp.StandardLedModuleProp.DriverChipType);
             //判断是否是特殊芯片
@@ -258,7 +258,7 @@ namespace GammaCoreProcess
             float gammaValue = (float)adjgammaValue / 10;
 
             int gammaDataDepth = scanBoardProp.Enable22BitModel ? 18 : 16;
-            int grayDepth = scanBoardProp.Enable22BitModel ? 18 : (int)scanBoardProp.GrayDepth;
+            int grayDepth = scanBoardProp.Enable22BitModel ? 18 : scanBoardProp.GrayDepth;
             bool ret;
             Nova.LCT.GigabitSystem.ChipDataClass.ChipCommonData.ChipInfoBase chipinfo = Nova.LCT.GigabitSystem.ChipMaker.ChipDataMaker.GetChipInfo(scanBoardProp.StandardLedModuleProp.DriverChipType);
             //判断是否是特殊芯片
@@ -301,7 +301,7 @@ namespace GammaCoreProcess
             float gammaValue = (float)gamma / 10;
 
             int gammaDataDepth = scanBoardProp.Enable22BitModel ? 18 : 16;
-            int grayDepth = scanBoardProp.Enable22BitModel ? 18 : (int)scanBoardProp.GrayDepth;
+            int grayDepth = scanBoardProp.Enable22BitModel ? 18 : scanBoardProp.GrayDepth;
             bool ret;
 
             ret = GenerateGammaTable_Core(gammaValue, 8, gammaDataDepth, grayDepth,
@@ -358,7 +358,7 @@ namespace GammaCoreProcess
             // and the precision flag. An 18-bit table can then be sent during online correction
             // even when the card's 22-bit mode is off.
             int gammaDataDepth = isSupport18bit ? 18 : 16;
-            int grayDepth = isSupport18bit ? 18 : (int)scanBoardProp.GrayDepth;
+            int grayDepth = isSupport18bit ? 18 : scanBoardProp.GrayDepth;
             bool ret;
 
             Nova.LCT.GigabitSystem.ChipDataClass.ChipCommonData.ChipInfoBase chipinfo = Nova.LCT.GigabitSystem.ChipMaker.ChipDataMaker.GetChipInfo(scanBoardProp.StandardLedModuleProp.DriverChipType);
