@@ -209,9 +209,9 @@ namespace PelriVia
             // filled.
             var keyValuePair = new List<Dictionary<bool, int[]>>();
             gammaTable.Clear();
-            if (distrubuted == 0)
+            if (distrubuted == DistrubutedModel.SPI)
             {
-                // Mode 0 uses 18-bit data with precision on and 16-bit with it off.
+                // SPI mode uses 18-bit data with precision on and 16-bit with it off.
                 keyValuePair.Add(GetGammaArr(out bool issucceed, _gammaParameters, 8, 1, 18, gray[1]));
 
                 if (!issucceed)
@@ -250,7 +250,7 @@ namespace PelriVia
             }
             else
             {
-                // Modes other than 0 use 24-bit data for every table.
+                // Modes other than SPI use 24-bit data for every table.
                 keyValuePair.Add(GetGammaArr(out bool issucceed, _gammaParameters, 8, 1, 24, gray[1]));
 
                 if (!issucceed)
@@ -442,11 +442,11 @@ namespace PelriVia
 
             foreach (var item in gammaTable)
             {
-                if (distrubuted == 0)
+                if (distrubuted == DistrubutedModel.SPI)
                 {
                     if (item.Key == GammaSource.Type8Bit)
                     {
-                        // In mode 0, 8-bit tables use 2 bytes per value; all other tables use 4.
+                        // In SPI mode, 8-bit tables use 2 bytes per value; all other tables use 4.
                         enable = 2;
 
                         int[] data = new int[] { };
@@ -594,8 +594,8 @@ namespace PelriVia
         /// <returns></returns>
         public Dictionary<bool, int[]> GetGammaArr(out bool issucceed, GammaParameter gammaParameters, int videoSource, int Is22BitOpen, int gammaDataDepth, int grayDepth)
         {
-            int new_data_path_process = distrubuted == 0 ? 0 : 1;
-            // In mode 0 with precision and low_effect both off, the caller's depths are ignored
+            int new_data_path_process = distrubuted == DistrubutedModel.SPI ? 0 : 1;
+            // In SPI mode with precision and low_effect both off, the caller's depths are ignored
             // and both come from gamma_max; for example, 5000 gives 13.
             if (new_data_path_process == 0 && (Is22BitOpen == 0) && (gammaParameters.low_effect == 0))
             {
@@ -638,9 +638,9 @@ namespace PelriVia
         public void GetAddress()
         {
             // Cleared on each call, so it holds only the addresses of the current mode. Modes
-            // other than 0 and 1 leave it empty, and every lookup then gives address 0.
+            // other than SPI and APA102 leave it empty, and every lookup then gives address 0.
             dicAddr.Clear();
-            if (distrubuted == 0)
+            if (distrubuted == DistrubutedModel.SPI)
             {
                 dicAddr.Add($"{distrubuted.ToString()}-{GammaSource.Type8Bit.ToString()}-1-{0.ToString()}", (int)AddressMapping.Scanner8BitVideoSource18BitGammaAddr);
                 dicAddr.Add($"{distrubuted.ToString()}-{GammaSource.Type8Bit.ToString()}-1-{1.ToString()}", (int)AddressMapping.Scanner8BitVideoSource18BitGammaExpAddr);
@@ -649,7 +649,7 @@ namespace PelriVia
                 dicAddr.Add($"{distrubuted.ToString()}-{GammaSource.Type10Bit.ToString()}-0-{0.ToString()}", (int)AddressMapping.Scanner10BitVideoSource16BitOr24BitGammaAddr);
                 dicAddr.Add($"{distrubuted.ToString()}-{GammaSource.HDR10Bit.ToString()}-1-{0.ToString()}", (int)AddressMapping.Scanner10BitHDRVideoSource18Or24BitGammaAddr);
             }
-            else if (distrubuted == (DistrubutedModel)1)
+            else if (distrubuted == DistrubutedModel.APA102)
             {
                 dicAddr.Add($"{distrubuted.ToString()}-{GammaSource.Type8Bit.ToString()}-1-{0.ToString()}", (int)AddressMapping.Scanner8BitVideoSource22BitOpen24BitGammaAddr);
                 dicAddr.Add($"{distrubuted.ToString()}-{GammaSource.Type8Bit.ToString()}-0-{0.ToString()}", (int)AddressMapping.Scanner8BitVideoSource24BitGammaAddr);
