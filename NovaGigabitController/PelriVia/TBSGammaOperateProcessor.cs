@@ -393,7 +393,7 @@ namespace PelriVia
                     // forced to broadcast too, and once the port is, the board is.
                     byte sendCard = (byte)((_scanBoardPositionList[i].SenderIndex == -1 || _scanBoardPositionList[i].SenderIndex == 255) ? 255 : _scanBoardPositionList[i].SenderIndex);
                     byte portIndex = (byte)((_scanBoardPositionList[i].SenderIndex == -1 || _scanBoardPositionList[i].SenderIndex == 255 || _scanBoardPositionList[i].PortIndex == -1 || _scanBoardPositionList[i].PortIndex == 255) ? 255 : _scanBoardPositionList[i].PortIndex);
-                    ushort scanBoardIndex = (ushort)((_scanBoardPositionList[i].SenderIndex == -1 || _scanBoardPositionList[i].PortIndex == -1 || _scanBoardPositionList[i].ScanBdIndex == -1 || _scanBoardPositionList[i].SenderIndex == 255 || _scanBoardPositionList[i].PortIndex == 255 || _scanBoardPositionList[i].ScanBdIndex == 65535) ? 65535 : _scanBoardPositionList[i].ScanBdIndex);
+                    ushort scanBoardIndex = (ushort)((_scanBoardPositionList[i].SenderIndex == -1 || _scanBoardPositionList[i].PortIndex == -1 || _scanBoardPositionList[i].ScanBdIndex == -1 || _scanBoardPositionList[i].SenderIndex == 255 || _scanBoardPositionList[i].PortIndex == 255 || _scanBoardPositionList[i].ScanBdIndex == SystemAddress.SCANBOARD_BROADCAST_ADDRESS) ? SystemAddress.SCANBOARD_BROADCAST_ADDRESS : _scanBoardPositionList[i].ScanBdIndex);
 
                     if (!CommonSendCommand((int)AddressMapping.ScannerGammaMaxAddr, "SendGammaMax", maxValueData, SelectedPortName, sendCard, portIndex, scanBoardIndex))
                     {
