@@ -433,12 +433,8 @@ namespace PelriVia
         public void FormateVonversion()
         {
             int enable = 0;
-            int numByte = 0;
 
             string str = "";
-
-            var keyValuePair = new List<Dictionary<bool, int[]>>();
-
 
             foreach (var item in gammaTable)
             {
@@ -698,10 +694,8 @@ namespace PelriVia
             ushort DestAddrHigh = (ushort)((addr & 0xFFFF0000) >> 16);
             ushort DestAddrLow = (ushort)(addr & 0x0000FFFF);
 
-            TimeSpan timeOut = CommandTimeOut.SENDER_SIMPLYCOMMAND_TIMEOUT;
-            PackageRequestWriteData request = new PackageRequestWriteData(_portName, 0xFE, senderAddr, 1, portAddr, scanBoardAddr, DestAddrHigh, DestAddrLow, 0, timeOut, strTag, false, data, data.Length, null, delegate (object sender, CompletePackageRequestEventArgs readResult)
+            PackageRequestWriteData request = new PackageRequestWriteData(_portName, 0xFE, senderAddr, 1, portAddr, scanBoardAddr, DestAddrHigh, DestAddrLow, 0, CommandTimeOut.SENDER_SIMPLYCOMMAND_TIMEOUT, strTag, false, data, data.Length, null, delegate (object sender, CompletePackageRequestEventArgs readResult)
             {
-                PackageRequestWriteData result = (PackageRequestWriteData)readResult.Request;
                 bRes = readResult.Request.PackResult == PackageResults.Success && readResult.Request.CommResult == CommResults.Success && readResult.Request.AckCode == 0;
                 locker.Set();
             });
