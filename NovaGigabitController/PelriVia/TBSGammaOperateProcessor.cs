@@ -304,11 +304,11 @@ namespace PelriVia
             {
                 // Each table goes out as three identical copies back to back; a 256-entry table of
                 // 4-byte values is 1024 bytes and becomes 3072.
-                byte[] _b = new byte[item.Value.Length * 3];
-                Array.Copy(item.Value, _b, item.Value.Length);
-                Array.Copy(item.Value, 0, _b, item.Value.Length, item.Value.Length);
-                Array.Copy(item.Value, 0, _b, item.Value.Length * 2, item.Value.Length);
-                keyValuePairs.Add(item.Key, _b);
+                byte[] tripled = new byte[item.Value.Length * 3];
+                Array.Copy(item.Value, tripled, item.Value.Length);
+                Array.Copy(item.Value, 0, tripled, item.Value.Length, item.Value.Length);
+                Array.Copy(item.Value, 0, tripled, item.Value.Length * 2, item.Value.Length);
+                keyValuePairs.Add(item.Key, tripled);
             }
 
             SystemGammaByte(sendTable);
@@ -432,7 +432,7 @@ namespace PelriVia
         /// </summary>
         public void FormateVonversion()
         {
-            int enable = 0;
+            int bytesPerValue = 0;
 
             string str = "";
 
@@ -443,23 +443,23 @@ namespace PelriVia
                     if (item.Key == GammaSource.Type8Bit)
                     {
                         // In SPI mode, 8-bit tables use 2 bytes per value; all other tables use 4.
-                        enable = 2;
+                        bytesPerValue = 2;
 
                         int[] data = new int[] { };
                         var valuePairs = item.Value;
                         int count = 0;
-                        int k = 0;
+                        int address = 0;
                         foreach (var valuePair in valuePairs)
                         {
                             count = 0;
-                            k = 0;
+                            address = 0;
                             // Each dictionary has a single entry whose key tells whether precision
                             // is on, so this picks up that one table.
                             valuePair.TryGetValue(valuePair.ContainsKey(true), out data);
 
                             str = ($"{distrubuted.ToString()}-{item.Key.ToString()}-{(valuePair.ContainsKey(true) ? 1 : 0)}-{(count++).ToString()}");
-                            dicAddr.TryGetValue(str, out k);
-                            sendTable.Add(k, GammaT(data, enable));
+                            dicAddr.TryGetValue(str, out address);
+                            sendTable.Add(address, GammaT(data, bytesPerValue));
 
                             // The 18-bit table is split over two addresses: the low 16 bits go to
                             // the base address and the upper bits, shifted down 16 in GammaT, go
@@ -467,22 +467,22 @@ namespace PelriVia
                             if (valuePair.ContainsKey(true))
                             {
                                 str = ($"{distrubuted.ToString()}-{ item.Key.ToString()}-{ (valuePair.ContainsKey(true) ? 1 : 0) }-{count.ToString()}");
-                                dicAddr.TryGetValue(str, out k);
-                                sendTable.Add(k, GammaT(data, enable, 1));
+                                dicAddr.TryGetValue(str, out address);
+                                sendTable.Add(address, GammaT(data, bytesPerValue, 1));
                             }
                         }
                     }
                     else
                     {
-                        enable = 4;//解析数据时数据区长度
+                        bytesPerValue = 4;//解析数据时数据区长度
 
                         int[] data = new int[] { };
                         var valuePairs = item.Value;
-                        int k = 0;
+                        int address = 0;
 
                         foreach (var valuePair in valuePairs)
                         {
-                            k = 0;
+                            address = 0;
                             valuePair.TryGetValue(valuePair.ContainsKey(true), out data);
                             str = ($"{distrubuted.ToString()}-{item.Key.ToString()}-{(valuePair.ContainsKey(true) ? 1 : 0)}-0");
                             // HDR always uses the precision-on key, matching the only HDR address
@@ -491,29 +491,29 @@ namespace PelriVia
                             {
                                 str = ($"{distrubuted.ToString()}-{ item.Key.ToString()}-{ 1}-0");
                             }
-                            dicAddr.TryGetValue(str, out k);
-                            sendTable.Add(k, (valuePair.ContainsKey(true) ? GammaT(data, enable, 0, 18) : GammaT(data, enable, 0, 16)));
+                            dicAddr.TryGetValue(str, out address);
+                            sendTable.Add(address, (valuePair.ContainsKey(true) ? GammaT(data, bytesPerValue, 0, 18) : GammaT(data, bytesPerValue, 0, 16)));
                         }
                     }
                 }
                 else
                 {
-                    enable = 4;//解析数据时数据区长度
+                    bytesPerValue = 4;//解析数据时数据区长度
 
                     int[] data = new int[] { };
                     var valuePairs = item.Value;
-                    int count = 0;
+                    int address = 0;
                     foreach (var valuePair in valuePairs)
                     {
-                        count = 0;
+                        address = 0;
                         valuePair.TryGetValue(valuePair.ContainsKey(true), out data);
                         string s = ($"{distrubuted.ToString()}-{item.Key.ToString()}-{(valuePair.ContainsKey(true) ? 1 : 0)}-0");
                         if (item.Key == GammaSource.HDR10Bit)
                         {
                             s = ($"{distrubuted.ToString()}-{item.Key.ToString()}-{1}-0");
                         }
-                        dicAddr.TryGetValue(s, out count);
-                        sendTable.Add(count, GammaT(data, enable, 0, 24));
+                        dicAddr.TryGetValue(s, out address);
+                        sendTable.Add(address, GammaT(data, bytesPerValue, 0, 24));
                     }
                 }
             }
@@ -527,7 +527,7 @@ namespace PelriVia
             // Each value is shifted left so its top bit lands at bit 31, shifted right 16 when
             // sign is 1, and then written little-endian in len bytes. With bitDepth 18, value 1
             // becomes 1<<14 = 16384 and, with len 4, the bytes 00 40 00 00.
-            byte[] _temp = new byte[arr.Length * len];
+            byte[] bytes = new byte[arr.Length * len];
             int k = 0;
             foreach (var item in arr)
             {
@@ -539,11 +539,11 @@ namespace PelriVia
                 m >>= sign == 1 ? (1 << 4) : 0;
                 for (int j = 0; j < len; j++)
                 {
-                    _temp[k++] = (byte)m;
+                    bytes[k++] = (byte)m;
                     m >>= 8;
                 }
             }
-            return _temp;
+            return bytes;
         }
         //CalGclkNumPerRef
         public byte GetGrayScaleByGclkNumPerRef(int maxGammaValue)
