@@ -10,12 +10,10 @@ namespace GrayScaleInfo
         /// </summary>
         public static GrayScaleInfoBase GetClassInfo(ChipType chip)
         {
-            GrayScaleInfoBase grayScaleInfo = new GrayScaleInfoBase()
+            return new GrayScaleInfoBase()
             {
                 ConfigChipType = chip
             };
-
-            return grayScaleInfo;
         }
 
     }

@@ -35,13 +35,11 @@ namespace GrayScaleInfo
         /// </summary>
         public object Clone()
         {
-            GrayBitInfo p = new GrayBitInfo()
+            return new GrayBitInfo()
             {
                  OeWidthValue = this.OeWidthValue,
                  GrayBit = this.GrayBit,
             };
-
-            return p;
         }
 
         #endregion

@@ -22,13 +22,11 @@ namespace GrayScaleInfo
                 // HDR=Yes takes the first row as column names; IMEX=1 reads mixed-type columns as
                 // text.
                 conBuilder["Extended Properties"] = "Excel 12.0;HDR=Yes;IMEX=1;";
-                string strCon = conBuilder.ConnectionString;
-                myConn = new OleDbConnection(strCon);
+                myConn = new OleDbConnection(conBuilder.ConnectionString);
                 myConn.Open();
                 // The sheet must be named Sheet1; any other name makes the query fail and the
                 // method return false.
-                string strCom = "SELECT * FROM  [Sheet1$]";
-                OleDbDataAdapter myCommand = new OleDbDataAdapter(strCom, myConn);
+                OleDbDataAdapter myCommand = new OleDbDataAdapter("SELECT * FROM  [Sheet1$]", myConn);
                 DataSet ds = new DataSet();
                 myCommand.Fill(ds, "Sheet1");
                 dataTable = ds.Tables["Sheet1"];
