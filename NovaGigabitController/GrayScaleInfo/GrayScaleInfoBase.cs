@@ -73,17 +73,17 @@ namespace GrayScaleInfo
             {
                 return false;
             }
-            GrayScaleInfoBase p = (GrayScaleInfoBase)obj;
+            GrayScaleInfoBase target = (GrayScaleInfoBase)obj;
 
-            p.ConfigChipType = this.ConfigChipType;
-            p.PartNumPerRef = this.PartNumPerRef;
-            p.SeleteGrayBit = this.SeleteGrayBit;
+            target.ConfigChipType = this.ConfigChipType;
+            target.PartNumPerRef = this.PartNumPerRef;
+            target.SeleteGrayBit = this.SeleteGrayBit;
             // The target gets a new list of cloned entries, so later edits to either object's bit
             // list do not affect the other.
-            p.GrayBitInfoList = new List<GrayBitInfo>();
+            target.GrayBitInfoList = new List<GrayBitInfo>();
             for (int i = 0; i < this.GrayBitInfoList.Count; i++)
             {
-                p.GrayBitInfoList.Add((GrayBitInfo)(this.GrayBitInfoList[i].Clone()));
+                target.GrayBitInfoList.Add((GrayBitInfo)(this.GrayBitInfoList[i].Clone()));
             }
 
             return true;
@@ -97,16 +97,16 @@ namespace GrayScaleInfo
         /// Compares only chip type, selected gray bit and pixels per group; the bit list and the
         /// inherited GrayBit and OeWidthValue are ignored.
         /// </summary>
-        public bool Equals(GrayScaleInfoBase temp)
+        public bool Equals(GrayScaleInfoBase other)
         {
-            if (temp == null)
+            if (other == null)
             {
                 return false;
             }
 
-            return (temp.PartNumPerRef == this.PartNumPerRef
-                && temp.SeleteGrayBit == this.SeleteGrayBit
-                && temp.ConfigChipType == this.ConfigChipType);
+            return (other.PartNumPerRef == this.PartNumPerRef
+                && other.SeleteGrayBit == this.SeleteGrayBit
+                && other.ConfigChipType == this.ConfigChipType);
         }
         #endregion
 
@@ -118,11 +118,11 @@ namespace GrayScaleInfo
             {
                 return false;
             }
-            GrayScaleInfoBase objAsPart = obj as GrayScaleInfoBase;
-            if (objAsPart == null)
+            GrayScaleInfoBase other = obj as GrayScaleInfoBase;
+            if (other == null)
                 return false;
             else
-                return Equals(objAsPart);
+                return Equals(other);
         }
         #endregion
 
@@ -132,16 +132,16 @@ namespace GrayScaleInfo
         /// Orders by chip type, then selected gray bit, then pixels per group. A null argument
         /// throws NullReferenceException.
         /// </summary>
-        public int CompareTo(GrayScaleInfoBase temp)
+        public int CompareTo(GrayScaleInfoBase other)
         {
             // Subtracting the enum values gives the sign of the order, not just -1, 0 or 1.
-            int result = (int)this.ConfigChipType - (int)(temp.ConfigChipType);
+            int result = (int)this.ConfigChipType - (int)(other.ConfigChipType);
             if (result == 0)
             {
-                result = this.SeleteGrayBit.CompareTo(temp.SeleteGrayBit);
+                result = this.SeleteGrayBit.CompareTo(other.SeleteGrayBit);
                 if (result == 0)
                 {
-                    result = this.PartNumPerRef.CompareTo(temp.PartNumPerRef);
+                    result = this.PartNumPerRef.CompareTo(other.PartNumPerRef);
                 }
             }
             return result;

@@ -26,9 +26,9 @@ namespace GrayScaleInfo
                 myConn.Open();
                 // The sheet must be named Sheet1; any other name makes the query fail and the
                 // method return false.
-                OleDbDataAdapter myCommand = new OleDbDataAdapter("SELECT * FROM  [Sheet1$]", myConn);
+                OleDbDataAdapter adapter = new OleDbDataAdapter("SELECT * FROM  [Sheet1$]", myConn);
                 DataSet ds = new DataSet();
-                myCommand.Fill(ds, "Sheet1");
+                adapter.Fill(ds, "Sheet1");
                 dataTable = ds.Tables["Sheet1"];
                 return true;
             }
