@@ -12,9 +12,7 @@ namespace PDLayer.LibManage.ScanProvider
         /// </summary>
         public static DetailInfo GetDetails(Program selectFile)
         {
-            // The object cast forces a reference comparison, bypassing any overloaded equality
-            // operator on Program.
-            if ((object)selectFile == null)
+            if (selectFile == null)
                 return null;
 
             DetailInfo info = new DetailInfo();

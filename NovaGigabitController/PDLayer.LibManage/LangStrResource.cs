@@ -24,8 +24,7 @@ namespace PDLayer.LibManage
                 {
                     _table = ReadTable(CultureInfo.CurrentUICulture.Name);
                 }
-                string value = _table[key] as string;
-                return value ?? text;
+                return _table[key] as string ?? text;
             }
 
             private static Hashtable ReadTable(string culture)
