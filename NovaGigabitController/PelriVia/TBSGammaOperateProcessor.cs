@@ -209,9 +209,9 @@ namespace PelriVia
             // filled.
             var keyValuePair = new List<Dictionary<bool, int[]>>();
             gammaTable.Clear();
-            if (distrubuted == 0)
+            if (distrubuted == DistrubutedModel.SPI)
             {
-                // Mode 0 uses 18-bit data with precision on and 16-bit with it off.
+                // SPI mode uses 18-bit data with precision on and 16-bit with it off.
                 keyValuePair.Add(GetGammaArr(out bool issucceed, _gammaParameters, 8, 1, 18, gray[1]));
 
                 if (!issucceed)
@@ -250,7 +250,7 @@ namespace PelriVia
             }
             else
             {
-                // Modes other than 0 use 24-bit data for every table.
+                // Modes other than SPI use 24-bit data for every table.
                 keyValuePair.Add(GetGammaArr(out bool issucceed, _gammaParameters, 8, 1, 24, gray[1]));
 
                 if (!issucceed)
@@ -304,11 +304,11 @@ namespace PelriVia
             {
                 // Each table goes out as three identical copies back to back; a 256-entry table of
                 // 4-byte values is 1024 bytes and becomes 3072.
-                byte[] _b = new byte[item.Value.Length * 3];
-                Array.Copy(item.Value, _b, item.Value.Length);
-                Array.Copy(item.Value, 0, _b, item.Value.Length, item.Value.Length);
-                Array.Copy(item.Value, 0, _b, item.Value.Length * 2, item.Value.Length);
-                keyValuePairs.Add(item.Key, _b);
+                byte[] tripled = new byte[item.Value.Length * 3];
+                Array.Copy(item.Value, tripled, item.Value.Length);
+                Array.Copy(item.Value, 0, tripled, item.Value.Length, item.Value.Length);
+                Array.Copy(item.Value, 0, tripled, item.Value.Length * 2, item.Value.Length);
+                keyValuePairs.Add(item.Key, tripled);
             }
 
             SystemGammaByte(sendTable);
@@ -393,7 +393,7 @@ namespace PelriVia
                     // forced to broadcast too, and once the port is, the board is.
                     byte sendCard = (byte)((_scanBoardPositionList[i].SenderIndex == -1 || _scanBoardPositionList[i].SenderIndex == 255) ? 255 : _scanBoardPositionList[i].SenderIndex);
                     byte portIndex = (byte)((_scanBoardPositionList[i].SenderIndex == -1 || _scanBoardPositionList[i].SenderIndex == 255 || _scanBoardPositionList[i].PortIndex == -1 || _scanBoardPositionList[i].PortIndex == 255) ? 255 : _scanBoardPositionList[i].PortIndex);
-                    ushort scanBoardIndex = (ushort)((_scanBoardPositionList[i].SenderIndex == -1 || _scanBoardPositionList[i].PortIndex == -1 || _scanBoardPositionList[i].ScanBdIndex == -1 || _scanBoardPositionList[i].SenderIndex == 255 || _scanBoardPositionList[i].PortIndex == 255 || _scanBoardPositionList[i].ScanBdIndex == 65535) ? 65535 : _scanBoardPositionList[i].ScanBdIndex);
+                    ushort scanBoardIndex = (ushort)((_scanBoardPositionList[i].SenderIndex == -1 || _scanBoardPositionList[i].PortIndex == -1 || _scanBoardPositionList[i].ScanBdIndex == -1 || _scanBoardPositionList[i].SenderIndex == 255 || _scanBoardPositionList[i].PortIndex == 255 || _scanBoardPositionList[i].ScanBdIndex == SystemAddress.SCANBOARD_BROADCAST_ADDRESS) ? SystemAddress.SCANBOARD_BROADCAST_ADDRESS : _scanBoardPositionList[i].ScanBdIndex);
 
                     if (!CommonSendCommand((int)AddressMapping.ScannerGammaMaxAddr, "SendGammaMax", maxValueData, SelectedPortName, sendCard, portIndex, scanBoardIndex))
                     {
@@ -432,38 +432,34 @@ namespace PelriVia
         /// </summary>
         public void FormateVonversion()
         {
-            int enable = 0;
-            int numByte = 0;
+            int bytesPerValue = 0;
 
             string str = "";
 
-            var keyValuePair = new List<Dictionary<bool, int[]>>();
-
-
             foreach (var item in gammaTable)
             {
-                if (distrubuted == 0)
+                if (distrubuted == DistrubutedModel.SPI)
                 {
                     if (item.Key == GammaSource.Type8Bit)
                     {
-                        // In mode 0, 8-bit tables use 2 bytes per value; all other tables use 4.
-                        enable = 2;
+                        // In SPI mode, 8-bit tables use 2 bytes per value; all other tables use 4.
+                        bytesPerValue = 2;
 
                         int[] data = new int[] { };
                         var valuePairs = item.Value;
                         int count = 0;
-                        int k = 0;
+                        int address = 0;
                         foreach (var valuePair in valuePairs)
                         {
                             count = 0;
-                            k = 0;
+                            address = 0;
                             // Each dictionary has a single entry whose key tells whether precision
                             // is on, so this picks up that one table.
                             valuePair.TryGetValue(valuePair.ContainsKey(true), out data);
 
                             str = ($"{distrubuted.ToString()}-{item.Key.ToString()}-{(valuePair.ContainsKey(true) ? 1 : 0)}-{(count++).ToString()}");
-                            dicAddr.TryGetValue(str, out k);
-                            sendTable.Add(k, GammaT(data, enable));
+                            dicAddr.TryGetValue(str, out address);
+                            sendTable.Add(address, GammaT(data, bytesPerValue));
 
                             // The 18-bit table is split over two addresses: the low 16 bits go to
                             // the base address and the upper bits, shifted down 16 in GammaT, go
@@ -471,22 +467,22 @@ namespace PelriVia
                             if (valuePair.ContainsKey(true))
                             {
                                 str = ($"{distrubuted.ToString()}-{ item.Key.ToString()}-{ (valuePair.ContainsKey(true) ? 1 : 0) }-{count.ToString()}");
-                                dicAddr.TryGetValue(str, out k);
-                                sendTable.Add(k, GammaT(data, enable, 1));
+                                dicAddr.TryGetValue(str, out address);
+                                sendTable.Add(address, GammaT(data, bytesPerValue, 1));
                             }
                         }
                     }
                     else
                     {
-                        enable = 4;//解析数据时数据区长度
+                        bytesPerValue = 4;//解析数据时数据区长度
 
                         int[] data = new int[] { };
                         var valuePairs = item.Value;
-                        int k = 0;
+                        int address = 0;
 
                         foreach (var valuePair in valuePairs)
                         {
-                            k = 0;
+                            address = 0;
                             valuePair.TryGetValue(valuePair.ContainsKey(true), out data);
                             str = ($"{distrubuted.ToString()}-{item.Key.ToString()}-{(valuePair.ContainsKey(true) ? 1 : 0)}-0");
                             // HDR always uses the precision-on key, matching the only HDR address
@@ -495,29 +491,29 @@ namespace PelriVia
                             {
                                 str = ($"{distrubuted.ToString()}-{ item.Key.ToString()}-{ 1}-0");
                             }
-                            dicAddr.TryGetValue(str, out k);
-                            sendTable.Add(k, (valuePair.ContainsKey(true) ? GammaT(data, enable, 0, 18) : GammaT(data, enable, 0, 16)));
+                            dicAddr.TryGetValue(str, out address);
+                            sendTable.Add(address, (valuePair.ContainsKey(true) ? GammaT(data, bytesPerValue, 0, 18) : GammaT(data, bytesPerValue, 0, 16)));
                         }
                     }
                 }
                 else
                 {
-                    enable = 4;//解析数据时数据区长度
+                    bytesPerValue = 4;//解析数据时数据区长度
 
                     int[] data = new int[] { };
                     var valuePairs = item.Value;
-                    int count = 0;
+                    int address = 0;
                     foreach (var valuePair in valuePairs)
                     {
-                        count = 0;
+                        address = 0;
                         valuePair.TryGetValue(valuePair.ContainsKey(true), out data);
                         string s = ($"{distrubuted.ToString()}-{item.Key.ToString()}-{(valuePair.ContainsKey(true) ? 1 : 0)}-0");
                         if (item.Key == GammaSource.HDR10Bit)
                         {
                             s = ($"{distrubuted.ToString()}-{item.Key.ToString()}-{1}-0");
                         }
-                        dicAddr.TryGetValue(s, out count);
-                        sendTable.Add(count, GammaT(data, enable, 0, 24));
+                        dicAddr.TryGetValue(s, out address);
+                        sendTable.Add(address, GammaT(data, bytesPerValue, 0, 24));
                     }
                 }
             }
@@ -531,7 +527,7 @@ namespace PelriVia
             // Each value is shifted left so its top bit lands at bit 31, shifted right 16 when
             // sign is 1, and then written little-endian in len bytes. With bitDepth 18, value 1
             // becomes 1<<14 = 16384 and, with len 4, the bytes 00 40 00 00.
-            byte[] _temp = new byte[arr.Length * len];
+            byte[] bytes = new byte[arr.Length * len];
             int k = 0;
             foreach (var item in arr)
             {
@@ -543,11 +539,11 @@ namespace PelriVia
                 m >>= sign == 1 ? (1 << 4) : 0;
                 for (int j = 0; j < len; j++)
                 {
-                    _temp[k++] = (byte)m;
+                    bytes[k++] = (byte)m;
                     m >>= 8;
                 }
             }
-            return _temp;
+            return bytes;
         }
         //CalGclkNumPerRef
         public byte GetGrayScaleByGclkNumPerRef(int maxGammaValue)
@@ -594,8 +590,8 @@ namespace PelriVia
         /// <returns></returns>
         public Dictionary<bool, int[]> GetGammaArr(out bool issucceed, GammaParameter gammaParameters, int videoSource, int Is22BitOpen, int gammaDataDepth, int grayDepth)
         {
-            int new_data_path_process = distrubuted == 0 ? 0 : 1;
-            // In mode 0 with precision and low_effect both off, the caller's depths are ignored
+            int new_data_path_process = distrubuted == DistrubutedModel.SPI ? 0 : 1;
+            // In SPI mode with precision and low_effect both off, the caller's depths are ignored
             // and both come from gamma_max; for example, 5000 gives 13.
             if (new_data_path_process == 0 && (Is22BitOpen == 0) && (gammaParameters.low_effect == 0))
             {
@@ -638,9 +634,9 @@ namespace PelriVia
         public void GetAddress()
         {
             // Cleared on each call, so it holds only the addresses of the current mode. Modes
-            // other than 0 and 1 leave it empty, and every lookup then gives address 0.
+            // other than SPI and APA102 leave it empty, and every lookup then gives address 0.
             dicAddr.Clear();
-            if (distrubuted == 0)
+            if (distrubuted == DistrubutedModel.SPI)
             {
                 dicAddr.Add($"{distrubuted.ToString()}-{GammaSource.Type8Bit.ToString()}-1-{0.ToString()}", (int)AddressMapping.Scanner8BitVideoSource18BitGammaAddr);
                 dicAddr.Add($"{distrubuted.ToString()}-{GammaSource.Type8Bit.ToString()}-1-{1.ToString()}", (int)AddressMapping.Scanner8BitVideoSource18BitGammaExpAddr);
@@ -649,7 +645,7 @@ namespace PelriVia
                 dicAddr.Add($"{distrubuted.ToString()}-{GammaSource.Type10Bit.ToString()}-0-{0.ToString()}", (int)AddressMapping.Scanner10BitVideoSource16BitOr24BitGammaAddr);
                 dicAddr.Add($"{distrubuted.ToString()}-{GammaSource.HDR10Bit.ToString()}-1-{0.ToString()}", (int)AddressMapping.Scanner10BitHDRVideoSource18Or24BitGammaAddr);
             }
-            else if (distrubuted == (DistrubutedModel)1)
+            else if (distrubuted == DistrubutedModel.APA102)
             {
                 dicAddr.Add($"{distrubuted.ToString()}-{GammaSource.Type8Bit.ToString()}-1-{0.ToString()}", (int)AddressMapping.Scanner8BitVideoSource22BitOpen24BitGammaAddr);
                 dicAddr.Add($"{distrubuted.ToString()}-{GammaSource.Type8Bit.ToString()}-0-{0.ToString()}", (int)AddressMapping.Scanner8BitVideoSource24BitGammaAddr);
@@ -698,10 +694,8 @@ namespace PelriVia
             ushort DestAddrHigh = (ushort)((addr & 0xFFFF0000) >> 16);
             ushort DestAddrLow = (ushort)(addr & 0x0000FFFF);
 
-            TimeSpan timeOut = CommandTimeOut.SENDER_SIMPLYCOMMAND_TIMEOUT;
-            PackageRequestWriteData request = new PackageRequestWriteData(_portName, 0xFE, senderAddr, 1, portAddr, scanBoardAddr, DestAddrHigh, DestAddrLow, 0, timeOut, strTag, false, data, data.Length, null, delegate (object sender, CompletePackageRequestEventArgs readResult)
+            PackageRequestWriteData request = new PackageRequestWriteData(_portName, 0xFE, senderAddr, 1, portAddr, scanBoardAddr, DestAddrHigh, DestAddrLow, 0, CommandTimeOut.SENDER_SIMPLYCOMMAND_TIMEOUT, strTag, false, data, data.Length, null, delegate (object sender, CompletePackageRequestEventArgs readResult)
             {
-                PackageRequestWriteData result = (PackageRequestWriteData)readResult.Request;
                 bRes = readResult.Request.PackResult == PackageResults.Success && readResult.Request.CommResult == CommResults.Success && readResult.Request.AckCode == 0;
                 locker.Set();
             });
