@@ -210,17 +210,17 @@ namespace AutoUpgrade.ViewModel
                     ErrorInfoVisible = Visibility.Visible;
                     return;
                 }
-                byte[] levelx;
+                byte[] encryptedFileList;
                 // The file list inside the package is read under this exact key, including the
                 // leading backslash. The same key form is used for lookups during replacement.
-                if (!ZipFileData.TryGetValue(@"\Bin\SoftFileList.xml", out levelx))
+                if (!ZipFileData.TryGetValue(@"\Bin\SoftFileList.xml", out encryptedFileList))
                 {
                     this.ErrorInfoVisible = Visibility.Visible;
                     return;
                 }
 
                 byte[] data = null;
-                if (!DataFileKeyCodec.DecryptData(levelx, ref data))
+                if (!DataFileKeyCodec.DecryptData(encryptedFileList, ref data))
                 {
                     ErrorInfoVisible = Visibility.Visible;
                     return;
