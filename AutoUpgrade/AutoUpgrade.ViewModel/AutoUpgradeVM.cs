@@ -112,7 +112,6 @@ namespace AutoUpgrade.ViewModel
                     }
                     var softInfo = JsonConvert.DeserializeObject<SoftwareInfo[]>(resultFromServer.Result.ToString());
                     UpdateSoftInfo = softInfo[0];
-                    string serVerSoftVer = UpdateSoftInfo.Version;
                     var desc = JsonConvert.DeserializeObject<JObject>(UpdateSoftInfo.Description);
                     if (ConstValue.Language.ToUpper() == "ZH-CN" || ConstValue.Language.ToUpper() == "CHINESE")
                     {
@@ -138,8 +137,7 @@ namespace AutoUpgrade.ViewModel
                     }
 
                     // 判断FTPServer 是否畅
-                    bool isFtpState = FTPHelper.Instance.CheckFTP();
-                    if (!isFtpState)
+                    if (!FTPHelper.Instance.CheckFTP())
                     {
                         NoNetVersionVisible = Visibility.Visible;
                         return;
@@ -681,8 +679,7 @@ namespace AutoUpgrade.ViewModel
                     {
                         File.Delete(file);
                     }
-                    string ffile = SotfFTPUrl + packageFile.FilePath;
-                    if (FTPHelper.Instance.Download(ffile, file))
+                    if (FTPHelper.Instance.Download(SotfFTPUrl + packageFile.FilePath, file))
                     {
                         downloadFiles.Add(file);
                         record++;

@@ -183,8 +183,7 @@ namespace AutoUpgrade.ViewModel
                 Multiselect = false,
                 Title = LanguageHelper.GetLanguageResource("SelectUpPackage", "选择升级包文件")
             };
-            var flag = openFile.ShowDialog();
-            if (flag == true)
+            if (openFile.ShowDialog() == true)
             {
                 string fileName = openFile.FileName;
                 // The waiting panel is set before the task starts, so the task's result panel
@@ -248,8 +247,7 @@ namespace AutoUpgrade.ViewModel
 
                     // A package entry counts as changed unless some local entry is Equal to it, as
                     // PackageFileInfo defines equality.
-                    var isExists = localFileInfos.Exists(p => p.Equals(item));
-                    if (!isExists)
+                    if (!localFileInfos.Exists(p => p.Equals(item)))
                     {
                         DiffFileInfo.Add(item);
                     }
