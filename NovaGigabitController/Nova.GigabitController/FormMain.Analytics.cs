@@ -57,11 +57,9 @@ namespace Nova.GigabitController
                             // call tries again.
                             if (_bIsFirstDataCome)
                             {
-                                // The cast goes through object because the proxy field's declared
-                                // type is not directly convertible. If the proxy is another type,
-                                // this throws InvalidCastException, which is logged and no start
-                                // event is sent.
-                                LCTServerMessageProxyAsyncDevice proxyObj = (LCTServerMessageProxyAsyncDevice)(object)_proxy;
+                                // If the proxy is another type, this throws InvalidCastException,
+                                // which is logged and no start event is sent.
+                                LCTServerMessageProxyAsyncDevice proxyObj = (LCTServerMessageProxyAsyncDevice)_proxy;
                                 string snList = "";
                                 string idList = "";
                                 string modelList = "";
@@ -76,10 +74,10 @@ namespace Nova.GigabitController
                                         //driverId
                                         idList += string.Format(",{0}", v.Value.ModuleID);
                                         //model
-                                        modelList += CustomTransform.GetDeviceTypeLanguage(CustomTransform.ModelIdToNSCarType((int)v.Value.ModuleID));
+                                        modelList += CustomTransform.GetDeviceTypeLanguage(CustomTransform.ModelIdToNSCarType(v.Value.ModuleID));
                                         modelList += ",";
                                         //playerType
-                                        playerTypeVar = HardwareInfo.HardwareInfoList.IsAsynchronous((int)v.Value.ModuleID) ? "异步" : "同步";
+                                        playerTypeVar = HardwareInfo.HardwareInfoList.IsAsynchronous(v.Value.ModuleID) ? "异步" : "同步";
                                         playerTypeList += playerTypeVar;
                                         playerTypeList += ",";
                                         //sn
@@ -584,7 +582,7 @@ namespace Nova.GigabitController
                         // result can have fewer items than the input.
                         if (v.Substring(0, v.Length - 3) == k.Value.FirstSenderSN)
                         {
-                            snType += CustomTransform.GetDeviceTypeLanguage(CustomTransform.ModelIdToNSCarType((int)k.Value.ModuleID)) + ",";
+                            snType += CustomTransform.GetDeviceTypeLanguage(CustomTransform.ModelIdToNSCarType(k.Value.ModuleID)) + ",";
                             break;
                         }
                     }
@@ -664,9 +662,9 @@ namespace Nova.GigabitController
             type = "";
             if (CloudServerManager.CurCare._moduleID != 0)
             {
-                detailtype = CustomTransform.GetDeviceTypeLanguage(CustomTransform.ModelIdToNSCarType((int)CloudServerManager.CurCare._moduleID));
+                detailtype = CustomTransform.GetDeviceTypeLanguage(CustomTransform.ModelIdToNSCarType(CloudServerManager.CurCare._moduleID));
                 //playerType
-                type = HardwareInfo.HardwareInfoList.IsAsynchronous((int)CloudServerManager.CurCare._moduleID) ? "异步" : "同步";
+                type = HardwareInfo.HardwareInfoList.IsAsynchronous(CloudServerManager.CurCare._moduleID) ? "异步" : "同步";
             }
 
             // For asynchronous cards the SN reported is AsyncDeviceVersion's RealSN instead of the
@@ -745,7 +743,7 @@ namespace Nova.GigabitController
                         var equip = _proxy.EquipmentTable[v];
                         // _DeviceList persists across calls, so each synchronous sender SN is
                         // reported once. Asynchronous devices are never reported here.
-                        if (!_DeviceList.Contains(equip.FirstSenderSN) && !HardwareInfo.HardwareInfoList.IsAsynchronous((int)equip.ModuleID))
+                        if (!_DeviceList.Contains(equip.FirstSenderSN) && !HardwareInfo.HardwareInfoList.IsAsynchronous(equip.ModuleID))
                         {
                             _DeviceList.Add(equip.FirstSenderSN);
                             object mode = new DeviceConnectionController(ShenceDataConfig.Instance().GetMac(),
@@ -754,7 +752,7 @@ namespace Nova.GigabitController
                                  "连屏",
                                  "同步",
                                  equip.FirstSenderSN,
-                                 Enum.GetName(typeof(NSCardType), CustomTransform.ModelIdToNSCarType((int)equip.ModuleID)),
+                                 Enum.GetName(typeof(NSCardType), CustomTransform.ModelIdToNSCarType(equip.ModuleID)),
                                  equip.FirstSenderSN,
                                  equip.ModuleID,
                                  "LCT",

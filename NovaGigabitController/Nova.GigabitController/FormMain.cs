@@ -218,7 +218,7 @@ namespace Nova.GigabitController
                 if (!string.IsNullOrEmpty(frmConfig.SelectedPortName)
                     && frmConfig.ServerProxy.EquipmentTable != null
                     && frmConfig.ServerProxy.EquipmentTable.ContainsKey(frmConfig.SelectedPortName)
-                    && Nova.LCT.GigabitSystem.Common.HardwareInfo.HardwareInfoList.IsAsynchronous((int)frmConfig.ServerProxy.EquipmentTable[frmConfig.SelectedPortName].ModuleID))
+                    && Nova.LCT.GigabitSystem.Common.HardwareInfo.HardwareInfoList.IsAsynchronous(frmConfig.ServerProxy.EquipmentTable[frmConfig.SelectedPortName].ModuleID))
                 {
                     _ledScreenConfig.isTheAsynchronous = true;/*判断是否是异步控制卡*/
                 }
