@@ -15,7 +15,7 @@ namespace Nova.GigabitController
 {
     static class Program
     {
-        private const int WS_SHOWNORMAL = 1;
+        private const int SW_SHOWNORMAL = 1;
         
         [DllImport("User32.dll")]
         private static extern bool ShowWindowAsync(IntPtr hWnd, int cmdShow);
@@ -174,23 +174,23 @@ namespace Nova.GigabitController
         /// 处理运行的实例
         /// </summary>
         /// <param name="instance"></param>
-        public static void HandleRunningInstance(Process instance, Process curThread)
+        public static void HandleRunningInstance(Process instance, Process current)
         {
             SystemLogCtrl.Info("LW---将进行远程操作");
             uint curThreadID = GetCurrentThreadId();
             SystemLogCtrl.Info("LW---获取当前进程主线程ID" + curThreadID);
-            uint instanceThreadID = 0;
-            // The return value is the thread that owns the window; instanceThreadID receives the
+            uint instanceProcessID = 0;
+            // The return value is the thread that owns the window; instanceProcessID receives the
             // process ID through the ref argument. If the instance has no main window yet, the
             // handle is zero and the attach and show calls that follow report failure, which is
             // only logged.
-            uint remoteThreadID = GetWindowThreadProcessId((int)instance.MainWindowHandle, ref instanceThreadID);
+            uint remoteThreadID = GetWindowThreadProcessId((int)instance.MainWindowHandle, ref instanceProcessID);
             SystemLogCtrl.Info("LW---获取已经存在进程主线程ID" + remoteThreadID);
             bool res = AttachThreadInput(curThreadID, remoteThreadID, true);
             SystemLogCtrl.Info("LW---连接远程窗口线程输入，窗口Handle:" + instance.MainWindowHandle + ",res:" + res);
 
             //显示
-            ShowWindowAsync(instance.MainWindowHandle, WS_SHOWNORMAL);
+            ShowWindowAsync(instance.MainWindowHandle, SW_SHOWNORMAL);
             //置顶
             res = SetForegroundWindow(instance.MainWindowHandle);
             SystemLogCtrl.Info("LW---设置远程窗口，窗口Handle:" + instance.MainWindowHandle + ",res:" + res);
