@@ -736,7 +736,7 @@ namespace Nova.GigabitController
                 }
                 else if (operation == "连屏")
                 {
-                    List<object> arrayList = new List<object>();
+                    List<object> modeList = new List<object>();
                     //同步
                     foreach (var v in _proxy.EquipmentTable.Keys)
                     {
@@ -758,13 +758,13 @@ namespace Nova.GigabitController
                                  "LCT",
                                  "桌面软件",
                             _curSystemType == SystemType.Virtual ? "是" : "否");
-                            arrayList.Add(mode);
+                            modeList.Add(mode);
                         }
                     }
                     //首次连屏上传数据
-                    if (arrayList.Count > 0)
+                    if (modeList.Count > 0)
                     {
-                        CloudBuryPointManager.Command.ShenceCommand.SendMessageBySC("operation_LCT", (arrayList));
+                        CloudBuryPointManager.Command.ShenceCommand.SendMessageBySC("operation_LCT", (modeList));
                     }
                 }
             });

@@ -381,19 +381,19 @@ namespace Nova.GigabitController
         {
             if (GetRemindState())
                 return;
-            string softDir = null;
+            string updaterPath = null;
             RecoverUpdateTmpFile();
             // The updater is launched on a worker task so the UI thread does not wait on process
             // start.
             Task.Factory.StartNew(() =>
             {
                 var needConfirm = Nova.Lct.Framework.Global.Global.IsInnerTest() ? 1 : 2; // 弹窗由类型决定
-                softDir = Path.Combine(Application.StartupPath, "AutoUpgrade\\AutoUpgrade.exe");
+                updaterPath = Path.Combine(Application.StartupPath, "AutoUpgrade\\AutoUpgrade.exe");
                 // Arguments are positional: "4", product name, product version, then 1 for
                 // inner-test builds or 2 otherwise. A name or version containing spaces would
                 // split into extra arguments.
-                string s = string.Format("4 {0} {1} {2}", ConstValue._productName, ConstValue._productVersion, needConfirm);
-                Nova.Lct.Framework.Global.Global.StartProcess(softDir, s, false);
+                string args = string.Format("4 {0} {1} {2}", ConstValue._productName, ConstValue._productVersion, needConfirm);
+                Nova.Lct.Framework.Global.Global.StartProcess(updaterPath, args, false);
             });
         }
         #endregion
