@@ -256,17 +256,17 @@ namespace ImagequalityEngine
                 if ((scanBdProp.StandardLedModuleProp.DriverChipType == ChipType.Chip_ICN2053) || (scanBdProp.StandardLedModuleProp.DriverChipType == ChipType.Chip_ICN2050))
                 {
                     int nRefreshRate;
-                    int liKrVskw;
+                    int gclkNumPerRef;
                     int nType;
                     // The refresh rate computed here is replaced by one of the two branches below.
-                    // Only nType and liKrVskw from this call are used.
-                    CommonCaculator.GetGclkInfoByPartNumPerRef(scanBdProp.StandardLedModuleProp.DriverChipType, scanBdProp.SubFields, out nType, out liKrVskw, out nRefreshRate);
+                    // Only nType and gclkNumPerRef from this call are used.
+                    CommonCaculator.GetGclkInfoByPartNumPerRef(scanBdProp.StandardLedModuleProp.DriverChipType, scanBdProp.SubFields, out nType, out gclkNumPerRef, out nRefreshRate);
                     if (scanBdProp.StandardLedModuleProp.ScanType == ScanType.PWM)
                     {
                         // In PWM scan mode the refresh rate is derived from the GCLK rate. For
-                        // example, GCLKRate 12.5 and liKrVskw 1000 give 125 / 12.5 * 1000000 /
+                        // example, GCLKRate 12.5 and gclkNumPerRef 1000 give 125 / 12.5 * 1000000 /
                         // 1000 = 10000.
-                        nRefreshRate = Convert.ToInt32(125.0f / scanBdProp.GCLKRate * 1000000 / liKrVskw);
+                        nRefreshRate = Convert.ToInt32(125.0f / scanBdProp.GCLKRate * 1000000 / gclkNumPerRef);
                     }
                     else
                     {
