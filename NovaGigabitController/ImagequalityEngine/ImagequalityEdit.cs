@@ -318,7 +318,7 @@ namespace ImagequalityEngine
             // Each 32-bit entry becomes two bytes, low byte first, and bits above 15 are dropped.
             // For example, 0x0102 becomes 0x02, 0x01. A 256-entry array gives the 512 bytes copied
             // into RedGammaTable.
-            Byte[] outputs = new Byte[(Int32)(gammaArray.Length * 2)];
+            Byte[] outputs = new Byte[gammaArray.Length * 2];
             int index = 0;
             for (Int32 i = 0; i < gammaArray.Length; i++)
             {
@@ -351,10 +351,10 @@ namespace ImagequalityEngine
             // reply is handled asynchronously by CompleteRequestDealing, so this method returns
             // before the value is known.
             PackageRequestReadData request = TGProtocolParser.GetGrayCoefficientEN(_selectedPortName,
-                                                                                    (byte)0xFE,
+                                                                                    0xFE,
                                                                                     scanAddrInfo.SenderIndex,
                                                                                     scanAddrInfo.PortIndex,
-                                                                                    (ushort)0,
+                                                                                    0,
                                                                                     Nova.LCT.GigabitSystem.Common.CommandTimeOut.SENDER_SIMPLYCOMMAND_TIMEOUT,
                                                                                     "GetGrayCoefficientEN",
                                                                                     null,
