@@ -470,12 +470,10 @@ namespace ImagequalityEngine
                     }
                     waitForMoudelInfo.Set();
                 };
-                // 0xFFFF is used as the target address here instead of the scan-board broadcast
-                // constant used by the other setters.
                 PackageRequestWriteData request = TGProtocolParser.SetSelfTestMode(_selectedPortName,
                                                                     portList[i].SenderIndex,
                                                                     portList[i].PortIndex,
-                                                                    (ushort)0xffff,
+                                                                    SystemAddress.SCANBOARD_BROADCAST_ADDRESS,
                                                                     Nova.LCT.GigabitSystem.Common.CommandTimeOut.SENDER_SIMPLYCOMMAND_TIMEOUT,
                                                                     string.Empty,
                                                                     false,
