@@ -93,8 +93,7 @@ namespace ImagequalityEngine
                     // by the CopyTo after the table has been computed, so an exception before that
                     // point leaves it unchanged.
                     ParamterCaculater.ls9929Data = (LS9929Data)scanBdProp.LS9929Data.Clone();
-                    DecodeType dec = scanBdProp.StandardLedModuleProp.DecType;
-                    ParamterCaculater.ReadParamaters(false, dec);
+                    ParamterCaculater.ReadParamaters(false, scanBdProp.StandardLedModuleProp.DecType);
                     ParamterCaculater.Initailize(false);
 
 
@@ -122,8 +121,7 @@ namespace ImagequalityEngine
                     LS9935SpecialParamterCaculate ParamterCaculater = new LS9935SpecialParamterCaculate();
 
                     ParamterCaculater.ls9935Data = (LS9935Data)scanBdProp.LS9935Data.Clone();
-                    DecodeType dec = scanBdProp.StandardLedModuleProp.DecType;
-                    ParamterCaculater.ReadParamaters(false, dec);
+                    ParamterCaculater.ReadParamaters(false, scanBdProp.StandardLedModuleProp.DecType);
                     ParamterCaculater.UpdateParamaters(false);
                     ParamterCaculater.GetGamaTable(1.0, (uint)ParamterCaculater.ls9935Data.GammaStartValue, (uint)ParamterCaculater.ls9935Data.GammaShift, (int)(ParamterCaculater.ls9935Data.GammaMaxValue * (ParamterCaculater.ls9935Data.MaxBrightness / 100.0f)));
 
@@ -142,8 +140,7 @@ namespace ImagequalityEngine
                     LS9926SpecialParamterCaculate ParamterCaculater = new LS9926SpecialParamterCaculate();
 
                     ParamterCaculater.ls9926Data = (LS9926Data)scanBdProp.LS9926Data.Clone();
-                    DecodeType dec = scanBdProp.StandardLedModuleProp.DecType;
-                    ParamterCaculater.ReadParamaters(false, dec);
+                    ParamterCaculater.ReadParamaters(false, scanBdProp.StandardLedModuleProp.DecType);
                     ParamterCaculater.Initailize(false);
 
 
@@ -165,8 +162,7 @@ namespace ImagequalityEngine
                     LS9930SpecialParamterCaculate ParamterCaculater = new LS9930SpecialParamterCaculate();
 
                     ParamterCaculater.ls9930Data = (LS9930Data)scanBdProp.LS9930Data.Clone();
-                    DecodeType dec = scanBdProp.StandardLedModuleProp.DecType;
-                    ParamterCaculater.ReadParamaters(false, dec);
+                    ParamterCaculater.ReadParamaters(false, scanBdProp.StandardLedModuleProp.DecType);
                     ParamterCaculater.UpdateParamaters(false);
                     ParamterCaculater.GetGamaTable(1.0, (uint)ParamterCaculater.ls9930Data.GammaStartValue, (uint)ParamterCaculater.ls9930Data.GammaShift, (int)(ParamterCaculater.ls9930Data.GammaMaxValue * (ParamterCaculater.ls9930Data.MaxBrightness / 100.0f)));
 
@@ -335,13 +331,11 @@ namespace ImagequalityEngine
         /// </summary>
         private void GetGrayCoefficientEN()
         {
-            string info = string.Empty;
             List<ScreenPortAddrInfo> portList;
             LEDDisplayInfoList[_curSelectScreenIndex].GetScreenPortAddrInfo(out portList);
             if (portList.Count < 1)
             {
-                info = GetLanguageInfo("ScreenListisNull", "屏体列表为空");
-                UpdateRecv(info);
+                UpdateRecv(GetLanguageInfo("ScreenListisNull", "屏体列表为空"));
                 return;
             }
 
@@ -376,8 +370,7 @@ namespace ImagequalityEngine
             LEDDisplayInfoList[_curSelectScreenIndex].GetScreenPortAddrInfo(out portList);
             if (portList.Count < 1)
             {
-                string ee = GetLanguageInfo("ScreenListisNull", "屏体列表为空");
-                UpdateRecv(ee);
+                UpdateRecv(GetLanguageInfo("ScreenListisNull", "屏体列表为空"));
                 return false;
             }
             // One event is shared by all ports. Each port's request waits up to 2000 ms for its
@@ -444,8 +437,7 @@ namespace ImagequalityEngine
             LEDDisplayInfoList[_curSelectScreenIndex].GetScreenPortAddrInfo(out portList);
             if (portList.Count < 1)
             {
-                string ee = GetLanguageInfo("ScreenListisNull", "屏体列表为空");
-                UpdateRecv(ee);
+                UpdateRecv(GetLanguageInfo("ScreenListisNull", "屏体列表为空"));
                 return false;
             }
             SystemLogCtrl.Error(String.Format("#sll >> ImagequalityEditFunction >>SetSelfTestModet>> 开始设置自测试模式！"));
@@ -508,8 +500,7 @@ namespace ImagequalityEngine
             LEDDisplayInfoList[_curSelectScreenIndex].GetScreenPortAddrInfo(out portList);
             if (portList.Count < 1)
             {
-                string ee = GetLanguageInfo("ScreenListisNull", "屏体列表为空");
-                UpdateRecv(ee);
+                UpdateRecv(GetLanguageInfo("ScreenListisNull", "屏体列表为空"));
                 return false;
             }
             AutoResetEvent waitForMoudelInfo = new AutoResetEvent(false);
@@ -669,8 +660,7 @@ namespace ImagequalityEngine
             LEDDisplayInfoList[_curSelectScreenIndex].GetScreenPortAddrInfo(out portList);
             if (portList.Count < 1)
             {
-                string ee = GetLanguageInfo("ScreenListisNull", "屏体列表为空");
-                UpdateRecv(ee);
+                UpdateRecv(GetLanguageInfo("ScreenListisNull", "屏体列表为空"));
                 return;
             }
             for (int i = 0; i < portList.Count; i++)
