@@ -75,8 +75,6 @@ namespace ImagequalityEngine
         /// </summary>
         private bool Change9929GammaTo1(ref ScanBoardProperty scanBdProp, byte gammaValue, string tempGammaFile)
         {
-            byte[] gammaTable = new byte[512];
-
             try
             {
                 if (string.IsNullOrEmpty(tempGammaFile))
@@ -197,8 +195,6 @@ namespace ImagequalityEngine
         {
 
 
-            byte[] gammaTable = new byte[512];
-
             try
             {
                 if (string.IsNullOrEmpty(tempGammaFile))
@@ -270,8 +266,6 @@ namespace ImagequalityEngine
                         // example, a RefNumPerVs of 4 gives 240.
                         nRefreshRate = scanBdProp.RefNumPerVs * 60;
                     }
-                    byte[] gammaTable = new byte[512];
-
                     int[] gammaArray = new int[256];
                     // The array is pinned so the native CalibrationGamma call can write its 256
                     // entries directly into it.
@@ -742,18 +736,15 @@ namespace ImagequalityEngine
             bool re = true;
             if (color == Color.Red)
             {
-                Color[] arrColor = new Color[] { Color.Green, Color.Blue };
                 // The channel write's result is the method's result.
                 re = SetGrayScaleState(0, bytes, true);
             }
             else if (color == Color.Green)
             {
-                Color[] arrColor = new Color[] { Color.Red, Color.Blue };
                 re = SetGrayScaleState(1, bytes, true);
             }
             else if (color == Color.Blue)
             {
-                Color[] arrColor = new Color[] { Color.Red, Color.Green };
                 re = SetGrayScaleState(2, bytes, true);
             }
             return re;
