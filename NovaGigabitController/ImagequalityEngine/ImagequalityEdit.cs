@@ -369,7 +369,7 @@ namespace ImagequalityEngine
             }
             // One event is shared by all ports. Each port's request waits up to 2000 ms for its
             // own callback before the next port is sent.
-            AutoResetEvent waitForMoudelInfo = new AutoResetEvent(false);
+            AutoResetEvent waitForReply = new AutoResetEvent(false);
             for (int i = 0; i < portList.Count; i++)
             {
 
@@ -388,7 +388,7 @@ namespace ImagequalityEngine
                     {
                         bRest = true;
                     }
-                    waitForMoudelInfo.Set();
+                    waitForReply.Set();
                 };
                 PackageRequestWriteData request = TGProtocolParser.SetGrayCoefficientEN(_selectedPortName,
                                                                     portList[i].SenderIndex,
@@ -402,7 +402,7 @@ namespace ImagequalityEngine
                                                                     callback);
                 _serverProxy.SendRequestWriteData(request);
                 // A port that gives no reply in 2000 ms fails the setting, as a failure reply does.
-                if (!waitForMoudelInfo.WaitOne(2000, false))
+                if (!waitForReply.WaitOne(2000, false))
                 {
                     SystemLogCtrl.Error(String.Format("#sll >> ImagequlityEngineFunction >>SetScannerRGBColor >> 设置精细灰度使能开关状态超时！"));
                     return false;
@@ -435,7 +435,7 @@ namespace ImagequalityEngine
                 return false;
             }
             SystemLogCtrl.Error(String.Format("#sll >> ImagequalityEditFunction >>SetSelfTestModet>> 开始设置自测试模式！"));
-            AutoResetEvent waitForMoudelInfo = new AutoResetEvent(false);
+            AutoResetEvent waitForReply = new AutoResetEvent(false);
             for (int i = 0; i < portList.Count; i++)
             {
 
@@ -454,7 +454,7 @@ namespace ImagequalityEngine
                     {
                         bRest = true;
                     }
-                    waitForMoudelInfo.Set();
+                    waitForReply.Set();
                 };
                 PackageRequestWriteData request = TGProtocolParser.SetSelfTestMode(_selectedPortName,
                                                                     portList[i].SenderIndex,
@@ -468,7 +468,7 @@ namespace ImagequalityEngine
                                                                     callback);
                 _serverProxy.SendRequestWriteData(request);
                 // A timeout or an explicit failure reply returns false at once.
-                if (!waitForMoudelInfo.WaitOne(2000, false))
+                if (!waitForReply.WaitOne(2000, false))
                 {
                     SystemLogCtrl.Error(String.Format("#sll >> ImagequlityEngineFunction >>SetScannerRGBColor >> 设置自测试模式超时！"));
                     return false;
@@ -497,7 +497,7 @@ namespace ImagequalityEngine
                 UpdateRecv(GetLanguageInfo("ScreenListisNull", "屏体列表为空"));
                 return false;
             }
-            AutoResetEvent waitForMoudelInfo = new AutoResetEvent(false);
+            AutoResetEvent waitForReply = new AutoResetEvent(false);
             for (int i = 0; i < portList.Count; i++)
             {
 
@@ -516,7 +516,7 @@ namespace ImagequalityEngine
                     {
                         bRest = true;
                     }
-                    waitForMoudelInfo.Set();
+                    waitForReply.Set();
 
                 };
                 PackageRequestWriteData request = TGProtocolParser.SetScannerRGBColor(_selectedPortName,
@@ -530,7 +530,7 @@ namespace ImagequalityEngine
                                                                     null,
                                                                     callback);
                 _serverProxy.SendRequestWriteData(request);
-                if (!waitForMoudelInfo.WaitOne(2000, false))
+                if (!waitForReply.WaitOne(2000, false))
                 {
                     SystemLogCtrl.Error(String.Format("#sll >> ImagequlityEngineFunction >>SetScannerRGBColor >> 自测试画面RGB超时！"));
                     return false;
