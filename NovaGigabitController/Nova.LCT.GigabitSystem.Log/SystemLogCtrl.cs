@@ -1,7 +1,7 @@
 namespace Nova.LCT.GigabitSystem.Log
 {
     /// <summary>
-    /// The program's system log, written through part 008's SystemLog (SystemLog\ beside the program).
+    /// The program's system log, written through Gamma.Log.SystemLog (SystemLog\ beside the program).
     /// </summary>
     public static class SystemLogCtrl
     {
