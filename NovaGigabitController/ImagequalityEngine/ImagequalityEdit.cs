@@ -75,8 +75,6 @@ namespace ImagequalityEngine
         /// </summary>
         private bool Change9929GammaTo1(ref ScanBoardProperty scanBdProp, byte gammaValue, string tempGammaFile)
         {
-            byte[] gammaTable = new byte[512];
-
             try
             {
                 if (string.IsNullOrEmpty(tempGammaFile))
@@ -93,8 +91,7 @@ namespace ImagequalityEngine
                     // by the CopyTo after the table has been computed, so an exception before that
                     // point leaves it unchanged.
                     ParamterCaculater.ls9929Data = (LS9929Data)scanBdProp.LS9929Data.Clone();
-                    DecodeType dec = scanBdProp.StandardLedModuleProp.DecType;
-                    ParamterCaculater.ReadParamaters(false, dec);
+                    ParamterCaculater.ReadParamaters(false, scanBdProp.StandardLedModuleProp.DecType);
                     ParamterCaculater.Initailize(false);
 
 
@@ -122,8 +119,7 @@ namespace ImagequalityEngine
                     LS9935SpecialParamterCaculate ParamterCaculater = new LS9935SpecialParamterCaculate();
 
                     ParamterCaculater.ls9935Data = (LS9935Data)scanBdProp.LS9935Data.Clone();
-                    DecodeType dec = scanBdProp.StandardLedModuleProp.DecType;
-                    ParamterCaculater.ReadParamaters(false, dec);
+                    ParamterCaculater.ReadParamaters(false, scanBdProp.StandardLedModuleProp.DecType);
                     ParamterCaculater.UpdateParamaters(false);
                     ParamterCaculater.GetGamaTable(1.0, (uint)ParamterCaculater.ls9935Data.GammaStartValue, (uint)ParamterCaculater.ls9935Data.GammaShift, (int)(ParamterCaculater.ls9935Data.GammaMaxValue * (ParamterCaculater.ls9935Data.MaxBrightness / 100.0f)));
 
@@ -142,8 +138,7 @@ namespace ImagequalityEngine
                     LS9926SpecialParamterCaculate ParamterCaculater = new LS9926SpecialParamterCaculate();
 
                     ParamterCaculater.ls9926Data = (LS9926Data)scanBdProp.LS9926Data.Clone();
-                    DecodeType dec = scanBdProp.StandardLedModuleProp.DecType;
-                    ParamterCaculater.ReadParamaters(false, dec);
+                    ParamterCaculater.ReadParamaters(false, scanBdProp.StandardLedModuleProp.DecType);
                     ParamterCaculater.Initailize(false);
 
 
@@ -165,8 +160,7 @@ namespace ImagequalityEngine
                     LS9930SpecialParamterCaculate ParamterCaculater = new LS9930SpecialParamterCaculate();
 
                     ParamterCaculater.ls9930Data = (LS9930Data)scanBdProp.LS9930Data.Clone();
-                    DecodeType dec = scanBdProp.StandardLedModuleProp.DecType;
-                    ParamterCaculater.ReadParamaters(false, dec);
+                    ParamterCaculater.ReadParamaters(false, scanBdProp.StandardLedModuleProp.DecType);
                     ParamterCaculater.UpdateParamaters(false);
                     ParamterCaculater.GetGamaTable(1.0, (uint)ParamterCaculater.ls9930Data.GammaStartValue, (uint)ParamterCaculater.ls9930Data.GammaShift, (int)(ParamterCaculater.ls9930Data.GammaMaxValue * (ParamterCaculater.ls9930Data.MaxBrightness / 100.0f)));
 
@@ -200,8 +194,6 @@ namespace ImagequalityEngine
         private bool Change2055GammaTo1(ref ScanBoardProperty scanBdProp, byte gammaValue, string tempGammaFile)
         {
 
-
-            byte[] gammaTable = new byte[512];
 
             try
             {
@@ -256,17 +248,17 @@ namespace ImagequalityEngine
                 if ((scanBdProp.StandardLedModuleProp.DriverChipType == ChipType.Chip_ICN2053) || (scanBdProp.StandardLedModuleProp.DriverChipType == ChipType.Chip_ICN2050))
                 {
                     int nRefreshRate;
-                    int liKrVskw;
+                    int gclkNumPerRef;
                     int nType;
                     // The refresh rate computed here is replaced by one of the two branches below.
-                    // Only nType and liKrVskw from this call are used.
-                    CommonCaculator.GetGclkInfoByPartNumPerRef(scanBdProp.StandardLedModuleProp.DriverChipType, scanBdProp.SubFields, out nType, out liKrVskw, out nRefreshRate);
+                    // Only nType and gclkNumPerRef from this call are used.
+                    CommonCaculator.GetGclkInfoByPartNumPerRef(scanBdProp.StandardLedModuleProp.DriverChipType, scanBdProp.SubFields, out nType, out gclkNumPerRef, out nRefreshRate);
                     if (scanBdProp.StandardLedModuleProp.ScanType == ScanType.PWM)
                     {
                         // In PWM scan mode the refresh rate is derived from the GCLK rate. For
-                        // example, GCLKRate 12.5 and liKrVskw 1000 give 125 / 12.5 * 1000000 /
+                        // example, GCLKRate 12.5 and gclkNumPerRef 1000 give 125 / 12.5 * 1000000 /
                         // 1000 = 10000.
-                        nRefreshRate = Convert.ToInt32(125.0f / scanBdProp.GCLKRate * 1000000 / liKrVskw);
+                        nRefreshRate = Convert.ToInt32(125.0f / scanBdProp.GCLKRate * 1000000 / gclkNumPerRef);
                     }
                     else
                     {
@@ -274,8 +266,6 @@ namespace ImagequalityEngine
                         // example, a RefNumPerVs of 4 gives 240.
                         nRefreshRate = scanBdProp.RefNumPerVs * 60;
                     }
-                    byte[] gammaTable = new byte[512];
-
                     int[] gammaArray = new int[256];
                     // The array is pinned so the native CalibrationGamma call can write its 256
                     // entries directly into it.
@@ -318,7 +308,7 @@ namespace ImagequalityEngine
             // Each 32-bit entry becomes two bytes, low byte first, and bits above 15 are dropped.
             // For example, 0x0102 becomes 0x02, 0x01. A 256-entry array gives the 512 bytes copied
             // into RedGammaTable.
-            Byte[] outputs = new Byte[(Int32)(gammaArray.Length * 2)];
+            Byte[] outputs = new Byte[gammaArray.Length * 2];
             int index = 0;
             for (Int32 i = 0; i < gammaArray.Length; i++)
             {
@@ -335,13 +325,11 @@ namespace ImagequalityEngine
         /// </summary>
         private void GetGrayCoefficientEN()
         {
-            string info = string.Empty;
             List<ScreenPortAddrInfo> portList;
             LEDDisplayInfoList[_curSelectScreenIndex].GetScreenPortAddrInfo(out portList);
             if (portList.Count < 1)
             {
-                info = GetLanguageInfo("ScreenListisNull", "屏体列表为空");
-                UpdateRecv(info);
+                UpdateRecv(GetLanguageInfo("ScreenListisNull", "屏体列表为空"));
                 return;
             }
 
@@ -351,10 +339,10 @@ namespace ImagequalityEngine
             // reply is handled asynchronously by CompleteRequestDealing, so this method returns
             // before the value is known.
             PackageRequestReadData request = TGProtocolParser.GetGrayCoefficientEN(_selectedPortName,
-                                                                                    (byte)0xFE,
+                                                                                    0xFE,
                                                                                     scanAddrInfo.SenderIndex,
                                                                                     scanAddrInfo.PortIndex,
-                                                                                    (ushort)0,
+                                                                                    0,
                                                                                     Nova.LCT.GigabitSystem.Common.CommandTimeOut.SENDER_SIMPLYCOMMAND_TIMEOUT,
                                                                                     "GetGrayCoefficientEN",
                                                                                     null,
@@ -376,13 +364,12 @@ namespace ImagequalityEngine
             LEDDisplayInfoList[_curSelectScreenIndex].GetScreenPortAddrInfo(out portList);
             if (portList.Count < 1)
             {
-                string ee = GetLanguageInfo("ScreenListisNull", "屏体列表为空");
-                UpdateRecv(ee);
+                UpdateRecv(GetLanguageInfo("ScreenListisNull", "屏体列表为空"));
                 return false;
             }
             // One event is shared by all ports. Each port's request waits up to 2000 ms for its
             // own callback before the next port is sent.
-            AutoResetEvent waitForMoudelInfo = new AutoResetEvent(false);
+            AutoResetEvent waitForReply = new AutoResetEvent(false);
             for (int i = 0; i < portList.Count; i++)
             {
 
@@ -401,7 +388,7 @@ namespace ImagequalityEngine
                     {
                         bRest = true;
                     }
-                    waitForMoudelInfo.Set();
+                    waitForReply.Set();
                 };
                 PackageRequestWriteData request = TGProtocolParser.SetGrayCoefficientEN(_selectedPortName,
                                                                     portList[i].SenderIndex,
@@ -415,7 +402,7 @@ namespace ImagequalityEngine
                                                                     callback);
                 _serverProxy.SendRequestWriteData(request);
                 // A port that gives no reply in 2000 ms fails the setting, as a failure reply does.
-                if (!waitForMoudelInfo.WaitOne(2000, false))
+                if (!waitForReply.WaitOne(2000, false))
                 {
                     SystemLogCtrl.Error(String.Format("#sll >> ImagequlityEngineFunction >>SetScannerRGBColor >> 设置精细灰度使能开关状态超时！"));
                     return false;
@@ -444,12 +431,11 @@ namespace ImagequalityEngine
             LEDDisplayInfoList[_curSelectScreenIndex].GetScreenPortAddrInfo(out portList);
             if (portList.Count < 1)
             {
-                string ee = GetLanguageInfo("ScreenListisNull", "屏体列表为空");
-                UpdateRecv(ee);
+                UpdateRecv(GetLanguageInfo("ScreenListisNull", "屏体列表为空"));
                 return false;
             }
             SystemLogCtrl.Error(String.Format("#sll >> ImagequalityEditFunction >>SetSelfTestModet>> 开始设置自测试模式！"));
-            AutoResetEvent waitForMoudelInfo = new AutoResetEvent(false);
+            AutoResetEvent waitForReply = new AutoResetEvent(false);
             for (int i = 0; i < portList.Count; i++)
             {
 
@@ -468,14 +454,12 @@ namespace ImagequalityEngine
                     {
                         bRest = true;
                     }
-                    waitForMoudelInfo.Set();
+                    waitForReply.Set();
                 };
-                // 0xFFFF is used as the target address here instead of the scan-board broadcast
-                // constant used by the other setters.
                 PackageRequestWriteData request = TGProtocolParser.SetSelfTestMode(_selectedPortName,
                                                                     portList[i].SenderIndex,
                                                                     portList[i].PortIndex,
-                                                                    (ushort)0xffff,
+                                                                    SystemAddress.SCANBOARD_BROADCAST_ADDRESS,
                                                                     Nova.LCT.GigabitSystem.Common.CommandTimeOut.SENDER_SIMPLYCOMMAND_TIMEOUT,
                                                                     string.Empty,
                                                                     false,
@@ -484,7 +468,7 @@ namespace ImagequalityEngine
                                                                     callback);
                 _serverProxy.SendRequestWriteData(request);
                 // A timeout or an explicit failure reply returns false at once.
-                if (!waitForMoudelInfo.WaitOne(2000, false))
+                if (!waitForReply.WaitOne(2000, false))
                 {
                     SystemLogCtrl.Error(String.Format("#sll >> ImagequlityEngineFunction >>SetScannerRGBColor >> 设置自测试模式超时！"));
                     return false;
@@ -510,11 +494,10 @@ namespace ImagequalityEngine
             LEDDisplayInfoList[_curSelectScreenIndex].GetScreenPortAddrInfo(out portList);
             if (portList.Count < 1)
             {
-                string ee = GetLanguageInfo("ScreenListisNull", "屏体列表为空");
-                UpdateRecv(ee);
+                UpdateRecv(GetLanguageInfo("ScreenListisNull", "屏体列表为空"));
                 return false;
             }
-            AutoResetEvent waitForMoudelInfo = new AutoResetEvent(false);
+            AutoResetEvent waitForReply = new AutoResetEvent(false);
             for (int i = 0; i < portList.Count; i++)
             {
 
@@ -533,7 +516,7 @@ namespace ImagequalityEngine
                     {
                         bRest = true;
                     }
-                    waitForMoudelInfo.Set();
+                    waitForReply.Set();
 
                 };
                 PackageRequestWriteData request = TGProtocolParser.SetScannerRGBColor(_selectedPortName,
@@ -547,7 +530,7 @@ namespace ImagequalityEngine
                                                                     null,
                                                                     callback);
                 _serverProxy.SendRequestWriteData(request);
-                if (!waitForMoudelInfo.WaitOne(2000, false))
+                if (!waitForReply.WaitOne(2000, false))
                 {
                     SystemLogCtrl.Error(String.Format("#sll >> ImagequlityEngineFunction >>SetScannerRGBColor >> 自测试画面RGB超时！"));
                     return false;
@@ -671,8 +654,7 @@ namespace ImagequalityEngine
             LEDDisplayInfoList[_curSelectScreenIndex].GetScreenPortAddrInfo(out portList);
             if (portList.Count < 1)
             {
-                string ee = GetLanguageInfo("ScreenListisNull", "屏体列表为空");
-                UpdateRecv(ee);
+                UpdateRecv(GetLanguageInfo("ScreenListisNull", "屏体列表为空"));
                 return;
             }
             for (int i = 0; i < portList.Count; i++)
@@ -754,18 +736,15 @@ namespace ImagequalityEngine
             bool re = true;
             if (color == Color.Red)
             {
-                Color[] arrColor = new Color[] { Color.Green, Color.Blue };
                 // The channel write's result is the method's result.
                 re = SetGrayScaleState(0, bytes, true);
             }
             else if (color == Color.Green)
             {
-                Color[] arrColor = new Color[] { Color.Red, Color.Blue };
                 re = SetGrayScaleState(1, bytes, true);
             }
             else if (color == Color.Blue)
             {
-                Color[] arrColor = new Color[] { Color.Red, Color.Green };
                 re = SetGrayScaleState(2, bytes, true);
             }
             return re;
